@@ -1,0 +1,12 @@
+using System.Runtime.Serialization;
+
+namespace LordaLia.Tariff.TariffProviderContracts
+{
+    [DataContract]
+    public class Container : BoxBase
+    {
+        public Container()
+        {
+        }
+    }
+}

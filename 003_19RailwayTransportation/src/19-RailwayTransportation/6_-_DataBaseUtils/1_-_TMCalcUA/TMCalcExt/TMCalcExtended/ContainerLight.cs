@@ -1,0 +1,10 @@
+using System.Runtime.Serialization;
+using TariffProviderContracts;
+
+namespace TMCalcExtended
+{
+  [DataContract]
+  internal class ContainerLight:BoxBaseLight
+  {
+  }
+}

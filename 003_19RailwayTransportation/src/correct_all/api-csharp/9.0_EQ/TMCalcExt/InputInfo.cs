@@ -1,0 +1,9 @@
+namespace TMCalcExtended
+{
+	class InputInfo
+	{
+		public int EscortCount { get; set; }
+
+		public int Axis { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace TMCalcExtended
+{
+    class TempLogData
+    {
+        public int RowNumber {get; set;}
+    }
+}

@@ -1,0 +1,22 @@
+using System.Runtime.Serialization;
+
+namespace FenviTo
+{
+    [DataContract]
+    public class ConsLocomotiveSharp
+    {
+        public DispatchLocomotiveEnum DeclaredType
+        {
+            get
+            {
+                return _declaredType;
+            }
+            set
+            {
+                _declaredType = value;
+            }
+        }
+
+        private DispatchLocomotiveEnum _declaredType = DispatchLocomotiveEnum.Default;
+    }
+}

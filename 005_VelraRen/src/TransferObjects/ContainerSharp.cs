@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace FenviTo
+{
+    [DataContract]
+    public class ContainerSharp : BoxBaseSharp
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace FenviTo.Properties
+{
+    internal sealed partial class Settings
+    {
+        public Settings()
+        {
+        }
+    }
+}
