@@ -147,10 +147,14 @@ namespace BribeRel
         private void CreateFolder(string path)
         {
             Directory.CreateDirectory(path);
+            try
+            {
             FileSystemAccessRule fullControlRcl = new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.FullControl, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.NoPropagateInherit, AccessControlType.Allow);
             DirectorySecurity dirSec = Directory.GetAccessControl(path);
             dirSec.AddAccessRule(fullControlRcl);
             Directory.SetAccessControl(path, dirSec);
+            }
+            catch (PlatformNotSupportedException) { } // платформа без ACL
         }
 
         /// <summary>
@@ -186,6 +190,8 @@ namespace BribeRel
         /// <param name="pathFileName"></param>
         private void SetFileAccessToEveryoneAsNeeded(string pathFileName)
         {
+            try
+            {
             var rule = File.GetAccessControl(pathFileName, AccessControlSections.Access)
                             .GetAccessRules(true, true, typeof(SecurityIdentifier))
                             .Cast<FileSystemAccessRule>()
@@ -199,6 +205,8 @@ namespace BribeRel
                     AccessControlType.Allow);
                 File.GetAccessControl(pathFileName).AddAccessRule(fullControlRcl);
             }
+            }
+            catch (PlatformNotSupportedException) { } // платформа без ACL
         }
     }
 }
