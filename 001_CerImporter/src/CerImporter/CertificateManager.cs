@@ -278,7 +278,7 @@ namespace CerImporter
         {
             RSACryptoServiceProvider rsa = certificate.PrivateKey as RSACryptoServiceProvider;
 
-            if (rsa != null)
+            if (rsa != null && rsa.CspKeyContainerInfo.CryptoKeySecurity != null)
             {
                 CspKeyContainerInfo info = rsa.CspKeyContainerInfo;
 
@@ -311,6 +311,7 @@ namespace CerImporter
         private static void ShowConsole()
         {
             AllocConsole();
+            Console.Out.Flush(); // Mono: дескриптор консоли регистрируется при первом обращении к Console.Out
 
             IntPtr stdHandle = GetStdHandle(STD_OUTPUT_HANDLE);
             SafeFileHandle hfConsoleOut = new SafeFileHandle(stdHandle, true);

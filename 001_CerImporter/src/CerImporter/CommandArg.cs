@@ -206,6 +206,8 @@ namespace CerImporter
 
             // Проверка пути
             string strPattern = @"^(([a-zA-Z]:)?|(\\?)|((\.\.)?))(\\[^<>:\""/\\|?*]+)+\\?$";
+            if (Path.DirectorySeparatorChar == '/')
+                strPattern = @"^(\.{0,2})(/[^/\0]+)+/?$";
             return Regex.IsMatch(path, strPattern) ? path : null;
         }
     }
