@@ -38,7 +38,7 @@ namespace PrivaFen
             if (ticketUpdate.IsOk == false)
             {
                 var fc = new FaultCode("TicketError", new FaultCode("No code", new FaultCode(TraceEventType.Error.ToString())));
-                throw new FaultException(ticketUpdate.ErrorMessage, fc);
+                throw new FaultException<string>(ticketUpdate.ErrorMessage, ticketUpdate.ErrorMessage, fc);
             }
 
             ConsCalcResult res = _provider.CalcCons(onDate, cons, instInfo.ProductKey, cultureName);
@@ -52,7 +52,7 @@ namespace PrivaFen
             if (ticketUpdate.IsOk == false)
             {
                 var fc = new FaultCode("TicketError", new FaultCode("No code", new FaultCode(TraceEventType.Error.ToString())));
-                throw new FaultException(ticketUpdate.ErrorMessage, fc);
+                throw new FaultException<string>(ticketUpdate.ErrorMessage, ticketUpdate.ErrorMessage, fc);
             }
 
             ConsCalcResult res = _provider.CalcConsWithRoute(onDate, cons, route, instInfo.ProductKey, cultureName);
@@ -66,7 +66,7 @@ namespace PrivaFen
             if (ticketUpdate.IsOk == false)
             {
                 var fc = new FaultCode("TicketError", new FaultCode("No code", new FaultCode(TraceEventType.Error.ToString())));
-                throw new FaultException(ticketUpdate.ErrorMessage, fc);
+                throw new FaultException<string>(ticketUpdate.ErrorMessage, ticketUpdate.ErrorMessage, fc);
             }
 
             RouteCalcResult res = _provider.CalcRoute(onDate, routeHeader, instInfo.ProductKey, cultureName);
@@ -79,7 +79,7 @@ namespace PrivaFen
             if (ticketUpdate.IsOk == false)
             {
                 var fc = new FaultCode("TicketError", new FaultCode("No code", new FaultCode(TraceEventType.Error.ToString())));
-                throw new FaultException(ticketUpdate.ErrorMessage, fc);
+                throw new FaultException<string>(ticketUpdate.ErrorMessage, ticketUpdate.ErrorMessage, fc);
             }
 
             RouteConsCalcResult res = _provider.CalcRouteCons(onDate, routeHeader, instInfo.ProductKey, cultureName);
@@ -92,7 +92,7 @@ namespace PrivaFen
             if (ticketUpdate.IsOk == false)
             {
                 var fc = new FaultCode("TicketError", new FaultCode("No code", new FaultCode(TraceEventType.Error.ToString())));
-                throw new FaultException(ticketUpdate.ErrorMessage, fc);
+                throw new FaultException<string>(ticketUpdate.ErrorMessage, ticketUpdate.ErrorMessage, fc);
             }
 
             return _provider.GetTariffCodes(instInfo.ProductKey, cultureName);
@@ -104,7 +104,7 @@ namespace PrivaFen
             if (ticketUpdate.IsOk == false)
             {
                 var fc = new FaultCode("TicketError", new FaultCode("No code", new FaultCode(TraceEventType.Error.ToString())));
-                throw new FaultException(ticketUpdate.ErrorMessage, fc);
+                throw new FaultException<string>(ticketUpdate.ErrorMessage, ticketUpdate.ErrorMessage, fc);
             }
 
             string licenseSubject = _manager.GetTicketClientLicenseSubject(instInfo.ProductKey);

@@ -92,7 +92,7 @@ namespace PrivaFen
 
         private static Uri[] GetBaseAddresses()
         {
-            Uri[] baseAddress = { new Uri("http://0.0.0.0/ZenlaVioService/") };
+            Uri[] baseAddress = { new Uri("http://0.0.0.0/TMCalcService") };
             return baseAddress;
         }
 

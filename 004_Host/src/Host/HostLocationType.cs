@@ -1,0 +1,7 @@
+namespace PrivaFen
+{
+    internal enum HostLocationType
+    {
+        Prod,
+    }
+}
