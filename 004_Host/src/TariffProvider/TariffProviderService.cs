@@ -16,7 +16,8 @@ namespace PrivaFen
     {
         private readonly Action<string> _log;
         private readonly Func<string, BehaviorData> _getBehaviorData;
-        private readonly ChannelFactory<ITariffProvider> _factory;
+        private readonly BasicHttpBinding _binding;
+        private readonly EndpointAddress _address;
 
         public TariffProviderService(Action<string> log, Func<string, BehaviorData> getBehaviorData)
         {
@@ -27,10 +28,10 @@ namespace PrivaFen
             if (string.IsNullOrWhiteSpace(uri))
                 uri = AppConfig.TariffProviderUri;
 
-            var binding = new BasicHttpBinding(uri.StartsWith("https:", StringComparison.OrdinalIgnoreCase)
+            _binding = new BasicHttpBinding(uri.StartsWith("https:", StringComparison.OrdinalIgnoreCase)
                 ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.None);
-            binding.MaxReceivedMessageSize = Int32.MaxValue;
-            _factory = new ChannelFactory<ITariffProvider>(binding, new EndpointAddress(uri));
+            _binding.MaxReceivedMessageSize = Int32.MaxValue;
+            _address = new EndpointAddress(uri);
         }
 
         public ConsCalcResult CalcCons(DateTime onDate, Consignment cons, string productKey, string cultureName)
@@ -69,7 +70,7 @@ namespace PrivaFen
         /// </summary>
         private T Call<T>(string productKey, string name, Func<ITariffProvider, T> call)
         {
-            ITariffProvider channel = _factory.CreateChannel();
+            ITariffProvider channel = new ChannelFactory<ITariffProvider>(_binding, _address).CreateChannel();
             try
             {
                 T res;
