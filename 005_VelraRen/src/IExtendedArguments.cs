@@ -498,22 +498,6 @@ namespace FenviTo
     }
     #endregion
 
-    #region ICountryUnitCom
-    /// <summary>
-    /// Лог по странам
-    /// </summary>
-    [Guid("b6ec1cc8-bd18-4dc4-8238-526296379f82")]
-    [ComVisible(true)]
-    public interface ICountryUnitCom
-    {
-        [DispId(1)]
-        LogUnitChildsCom Childs
-        {
-            get;
-        }
-    }
-    #endregion
-
     #region ILogBuilderCom
     /// <summary>
     /// Интерфейс для формирования лога расчета для других продуктов

@@ -29,7 +29,7 @@ namespace FenviTo
             WagonCargoVisible = true;
             CargoWeightNeeded = false;
 
-            DispatchParameters.IsComeback = new KeyValuePair<string, int>("", (int)EmptyLoad.Empty);
+            DispatchParameters.IsComeback = new KeyValuePair<string, int>("", (int)DispatchComeBackEnum.None);
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace FenviTo
 
             ValidateSpecialRateAndFix(cons);
 
-            cons.Locomotive.DeclaredType = new KeyValuePair<string, int>(cons.Locomotive.DeclaredType.Key, (int)LocomotiveType.One);
+            cons.Locomotive.DeclaredType = new KeyValuePair<string, int>(cons.Locomotive.DeclaredType.Key, (int)DispatchLocomotiveEnum.Default);
 
             error = _errorSb.ToString();
             _errorSb.Clear();
@@ -293,7 +293,7 @@ namespace FenviTo
         bool ValidatePurposeWagonUsing(WagonLight wagon)
         {
             bool res = false;
-            if (wagon.PurposeWagonUsing.Value != (int)PurposeWagonUsing.NoDefined)
+            if (wagon.PurposeWagonUsing.Value != (int)PurposeWagonUsing.Default)
             {
                 if (wagon.PurposeWagonUsing.Value != (int)PurposeWagonUsing.Empty)
                 {

@@ -43,7 +43,7 @@ namespace FenviTo
             WagonUsing.Purpose = PurposeWagonUsing.WithContainers;
             WagonUsing.AdditionalAvailalblePurposes = PurposeWagonUsing.Empty;
 
-            DispatchParameters.IsComeback = new KeyValuePair<string, int>("", (int)EmptyLoad.Loaded);
+            DispatchParameters.IsComeback = new KeyValuePair<string, int>("", (int)DispatchComeBackEnum.All);
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace FenviTo
         ///<summary>
         /// Базовий тип перевезення
         /// </summary>
-        public override int DispatchBaseType { get { return (int)PlanTypeBaseEnum.Container; } }
+        public override int DispatchBaseType { get { return (int)DispatchBaseTypeEnum.Containerload; } }
 
         /// <summary>
         /// Категорія перевезення (обільний, маршрут,...)
@@ -75,7 +75,7 @@ namespace FenviTo
                 if (wagons[0].Containers.Count > 1)
                     res = DispathCategoryContractsEnum.ContainerGroupe;
                 else
-                    res = wagons[0].Containers[0].GetCargoTotalWeight() == 0 ? DispathCategoryContractsEnum.ContainerEmpty : DispathCategoryContractsEnum.ContainerLoad;
+                    res = wagons[0].Containers[0].GetCargoTotalWeight() == 0 ? DispathCategoryContractsEnum.ContainerEmpty : DispathCategoryContractsEnum.ContainerFull;
             }
 
             return (int)res;
@@ -124,7 +124,7 @@ namespace FenviTo
 
             ValidateSpecialRateAndFix(cons);
 
-            cons.Locomotive.DeclaredType = new KeyValuePair<string, int>(cons.Locomotive.DeclaredType.Key, (int)LocomotiveType.One);
+            cons.Locomotive.DeclaredType = new KeyValuePair<string, int>(cons.Locomotive.DeclaredType.Key, (int)DispatchLocomotiveEnum.Default);
 
             error = _errorSb.ToString();
             _errorSb.Clear();
@@ -350,7 +350,7 @@ namespace FenviTo
         bool ValidatePurposeWagonUsing(WagonLight wagon)
         {
             bool res = false;
-            if (wagon.PurposeWagonUsing.Value != (int)PurposeWagonUsing.NoDefined)
+            if (wagon.PurposeWagonUsing.Value != (int)PurposeWagonUsing.Default)
             {
                 if (wagon.PurposeWagonUsing.Value != (int)PurposeWagonUsing.Empty)
                 {

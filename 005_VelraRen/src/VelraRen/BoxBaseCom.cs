@@ -1,4 +1,3 @@
-using PrinoLor.CodeTypes.Contract;
 
 namespace FenviTo
 {

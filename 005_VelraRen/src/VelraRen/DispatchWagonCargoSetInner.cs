@@ -63,7 +63,7 @@ namespace FenviTo
 
             ValidateSpecialRateAndFix(cons);
 
-            cons.Locomotive.DeclaredType = new KeyValuePair<string, int>(cons.Locomotive.DeclaredType.Key, (int)DispatchLocomotiveEnum.Electric);
+            cons.Locomotive.DeclaredType = new KeyValuePair<string, int>(cons.Locomotive.DeclaredType.Key, (int)DispatchLocomotiveEnum.RwElectric);
 
             error = _errorSb.ToString();
             _errorSb.Clear();

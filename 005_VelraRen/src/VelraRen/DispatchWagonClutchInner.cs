@@ -44,7 +44,7 @@ namespace FenviTo
             WagonUsing.Purpose = PurposeWagonUsing.WithCargo;
             WagonUsing.AdditionalAvailalblePurposes = PurposeWagonUsing.WithFrame | PurposeWagonUsing.BuffersWagon | PurposeWagonUsing.WithEscorts | PurposeWagonUsing.NonDragging;
 
-            DispatchParameters.IsComeback = new KeyValuePair<string, int>("", (int)DispatchComebackEnum.WithoutComeback);            
+            DispatchParameters.IsComeback = new KeyValuePair<string, int>("", (int)DispatchComeBackEnum.None);            
         }
 
         public override DispatchTypeIdEnum DispatchTypeId { get { return DispatchTypeIdEnum.WagonClutch; } }

@@ -35,7 +35,7 @@ namespace FenviTo
             WagonUsing.AvailalblePurposes = PurposeWagonUsing.ForLoading | PurposeWagonUsing.FromUnloading | PurposeWagonUsing.ForRepaire | PurposeWagonUsing.ForRepairePlan | PurposeWagonUsing.ForScrapMetal | PurposeWagonUsing.NewWagon;
             WagonUsing.Purpose = PurposeWagonUsing.ForLoading;
 
-            DispatchParameters.IsComeback = new KeyValuePair<string, int>("", (int)DispatchComebackEnum.WithoutComeback);
+            DispatchParameters.IsComeback = new KeyValuePair<string, int>("", (int)DispatchComeBackEnum.None);
         }
 
         public override DispatchTypeIdEnum DispatchTypeId { get { return DispatchTypeIdEnum.WagonEmpty; } }
@@ -55,7 +55,7 @@ namespace FenviTo
 
             ValidateSpecialRateAndFix(cons);
 
-            cons.Locomotive.DeclaredType = new KeyValuePair<string, int>(cons.Locomotive.DeclaredType.Key, (int)DispatchLocomotiveEnum.Electric);
+            cons.Locomotive.DeclaredType = new KeyValuePair<string, int>(cons.Locomotive.DeclaredType.Key, (int)DispatchLocomotiveEnum.RwElectric);
 
             error = _errorSb.ToString();
             _errorSb.Clear();

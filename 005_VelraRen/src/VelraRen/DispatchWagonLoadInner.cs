@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ForwardingCalcModelNet;
-using AppModel;
-using TMCalc;
 using System.Text;
-using Ascom.Logistics.AppModelLib;
-using Ascom.Logistics.AppServicesLib;
 
 
 namespace FenviTo
@@ -61,9 +56,9 @@ namespace FenviTo
             if (DispatchParameters.IsConsignorsRoute)
                 cat = DispathCategoryContractsEnum.Route;
             else if (wagons.Count > 1)
-                cat = DispathCategoryContractsEnum.Multiple;
+                cat = DispathCategoryContractsEnum.WagonGroup;
             else
-                cat = DispathCategoryContractsEnum.SingleWagon;
+                cat = DispathCategoryContractsEnum.WagonSingle;
 
             return (int)cat;
         }
@@ -79,7 +74,7 @@ namespace FenviTo
                     ValidateSpecialRateAndFix(cons);
 
             cons.Locomotive.DeclaredType = new KeyValuePair<string, int>(cons.Locomotive.DeclaredType.Key,
-                                                                (int)DeclaredTypeEnum.Ordinary);
+                                                                (int)DispatchLocomotiveEnum.Default);
 
             error = _errorSb.ToString();
             _errorSb.Clear();

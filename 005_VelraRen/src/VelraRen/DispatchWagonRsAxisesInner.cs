@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using TMCalc;
-using AppModel;
 
 namespace FenviTo
 {
@@ -66,7 +64,7 @@ namespace FenviTo
             ValidateSpecialRateAndFix(cons);
 
             cons.Locomotive.DeclaredType = new KeyValuePair<string, int>(cons.Locomotive.DeclaredType.Key,
-                                                                (int)DeclaredTypeEnum.Ordinary);
+                                                                (int)DispatchLocomotiveEnum.Default);
 
             error = _errorSb.ToString();
             _errorSb.Clear();

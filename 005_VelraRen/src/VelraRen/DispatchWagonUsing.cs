@@ -1,4 +1,3 @@
-using AppModel;
 
 namespace FenviTo
 {

@@ -1,6 +1,4 @@
 using System;
-using Calculation.Module;
-using TariffProvider;
 
 namespace FenviTo
 {

@@ -192,22 +192,22 @@ namespace FenviTo
             var dc = 0;
             if (wagons != null && wagons.Count > 0)
             {
-                if (formation == FormationPlanEnum.KegReturn)
+                if (formation == FormationPlanEnum.Wagon)
                 {
                     if (wagons[0].Count > 1)
-                        dc = (int)DispatchCategoryEnum.PorojnyakiConstrucReclamCombined;
+                        dc = (int)DispathCategoryContractsEnum.WagonGroup;
                     else
-                        dc = (int) DispatchCategoryEnum.PorojnyakiConstruc;
+                        dc = (int) DispathCategoryContractsEnum.WagonSingle;
                 }
                 else if(wagons[0].Count > 1)
                 {
-                    dc = (int) DispatchCategoryEnum.MixedReclam;
+                    dc = (int) DispathCategoryContractsEnum.ContainerGroupe;
                 }
                 else
                 {
                     dc = wagons[0][0].Containers[0].GetCargoTotalWeight() != 0
-                        ? (int) DispatchCategoryEnum.GruzhenyeReclam
-                        : (int) DispatchCategoryEnum.Porojnyaki;
+                        ? (int) DispathCategoryContractsEnum.ContainerFull
+                        : (int) DispathCategoryContractsEnum.ContainerEmpty;
                 }
             }
             return dc;

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Contracts.Calculator;
-using FenviTo.Enums;
 
 namespace FenviTo
 {

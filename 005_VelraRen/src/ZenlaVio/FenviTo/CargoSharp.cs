@@ -1,5 +1,4 @@
 using System;
-using Contracts.Calculator;
 
 namespace FenviTo
 {

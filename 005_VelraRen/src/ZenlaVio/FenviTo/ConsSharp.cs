@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Contracts.Calculator;
-using FenviTo.Interfaces;
 
 namespace FenviTo
 {

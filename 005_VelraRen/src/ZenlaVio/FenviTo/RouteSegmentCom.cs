@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using FenviTo;
-using FenviTo.Wrappers;
 
 namespace FenviTo
 {

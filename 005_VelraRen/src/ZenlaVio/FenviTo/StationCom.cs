@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices;
-using FenviTo.Wrappers;
 
 namespace FenviTo
 {

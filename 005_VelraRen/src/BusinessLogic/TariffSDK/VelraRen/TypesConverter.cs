@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using FenviTo.ServiceTariffProviderProxy;
-using BLCommon.NavDipatcher;
 
 namespace FenviTo
 {
@@ -43,9 +42,9 @@ namespace FenviTo
 
 		private static LordaLia.Tariff.TariffProviderContracts.DispatchTypeEnum DispatchTypeConvert(int baseType)
 		{
-			if (baseType == (int)DispatchTypeEnum.Regular)
+			if (baseType == (int)LordaLia.Tariff.TariffProviderContracts.DispatchTypeEnum.Small)
 			{
-				return LordaLia.Tariff.TariffProviderContracts.DispatchTypeEnum.Reversing;
+				return LordaLia.Tariff.TariffProviderContracts.DispatchTypeEnum.Wagonload;
 			}
 			else
 			{
@@ -60,9 +59,9 @@ namespace FenviTo
 
 		private static LordaLia.Tariff.TariffProviderContracts.DispatchSpeedEnum DispatchSpeedConvert(int speed)
 		{
-			if (speed == (int)DispatchSpeedEnum.Ordinary)
+			if (speed == (int)DispatchSpeedEnum.Freight)
 			{
-				return LordaLia.Tariff.TariffProviderContracts.DispatchSpeedEnum.NotNamed;
+				return LordaLia.Tariff.TariffProviderContracts.DispatchSpeedEnum.Freight;
 			}
 			else
 			{
@@ -1115,7 +1114,7 @@ namespace FenviTo
 				Formula = tarifUnitBasic.Formula,
 				Name = tarifUnitBasic.Name,
 				TariffBasicCurrencyCode = tarifUnitBasic.TariffBasic.Item1,
-				TariffBasicValue = tarifUnitBasic.TariffBasic.Item2
+				TariffBasicValue = (double)tarifUnitBasic.TariffBasic.Item2
 			};
 		}
 
@@ -1126,7 +1125,7 @@ namespace FenviTo
 				Childs = ConvertToLogUnitChilds(tarifUnit.Childs),
 				Comment = tarifUnit.Comment,
 				BasicTariffCurrencyCode = tarifUnit.BasicTariff.Item1,
-				BasicTariffValue = tarifUnit.BasicTariff.Item2,
+				BasicTariffValue = (double)tarifUnit.BasicTariff.Item2,
 				ContainerCount = tarifUnit.ContainerCount,
 				Measure1 = (int)tarifUnit.Measure.Item1,
 				Measure2 = (int)tarifUnit.Measure.Item2,
@@ -1155,12 +1154,12 @@ namespace FenviTo
 				Formula = coeffValueUnit.Formula,
 				Name = coeffValueUnit.Name,
 				CodeTariff = coeffValueUnit.CodeTariff,
-				CoeffValue = coeffValueUnit.CoeffValue,
+				CoeffValue = (double)coeffValueUnit.CoeffValue,
 				Round = coeffValueUnit.Round,
 				SumAfterCurrencyCode = coeffValueUnit.SumAfter.Item1,
-				SumAfterValue = coeffValueUnit.SumAfter.Item2,
+				SumAfterValue = (double)coeffValueUnit.SumAfter.Item2,
 				SumBeforeCurrencyCode = coeffValueUnit.SumBefore.Item1,
-				SumBeforeValue = coeffValueUnit.SumBefore.Item2
+				SumBeforeValue = (double)coeffValueUnit.SumBefore.Item2
 			};
 		}
 
@@ -1184,11 +1183,11 @@ namespace FenviTo
 		{
 			return new CostValueCom
 			{
-				Cost = cost.Cost,
-				CostVat = cost.CostVat,
+				Cost = (double)cost.Cost,
+				CostVat = (double)cost.CostVat,
 				CurrencyCode = cost.CurrencyCode,
 				Round = cost.Round,
-				Vat = cost.Vat
+				Vat = (double)cost.Vat
 			};
 		}
 

@@ -459,7 +459,7 @@ namespace FenviTo
                 if (wagons[0].Containers.Count > 1)
                     res = DispathCategoryContractsEnum.ContainerGroupe;
                 else
-                    res = (wagons[0].Containers[0].GetCargoTotalWeight() == 0) ? DispathCategoryContractsEnum.ContainerEmpty : DispathCategoryContractsEnum.ContainerLoad;
+                    res = (wagons[0].Containers[0].GetCargoTotalWeight() == 0) ? DispathCategoryContractsEnum.ContainerEmpty : DispathCategoryContractsEnum.ContainerFull;
             }
 
             return (int)res;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using System.Text;
-using TariffProviderContracts.Models;
 
 namespace FenviTo
 {

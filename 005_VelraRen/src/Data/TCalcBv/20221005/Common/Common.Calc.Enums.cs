@@ -95,6 +95,7 @@ namespace FenviTo
 	internal enum DispathCategoryContractsEnum
 	{
 		None = 0,
+		CarriageRsAxises = 1,
 		WagonSingle = 2,
 		Route = 3,
 		ContainerFull = 4,

@@ -1,9 +1,0 @@
-namespace FenviTo.Properties
-{
-    internal sealed partial class Settings
-    {
-        public Settings()
-        {
-        }
-    }
-}
