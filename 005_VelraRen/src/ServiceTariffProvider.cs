@@ -41,7 +41,7 @@ namespace FenviTo
 			{
                 LordaLia.Tariff.TariffProviderContracts.RouteHeader rt = TypesConverter.ConvertToTariffRouteHeader(routeLight);
                 clientTP = TariffProviderClientFactory(AppConfig.TmCalcServiceAdress);
-				RouteCalcResult roureCalcRes = clientTP.CalculateRoute(DateTime.Now, rt, _instInfo, "uk-UA");
+				RouteCalcResult roureCalcRes = clientTP.CalculateRoute(onDate, rt, _instInfo, "uk-UA");
 				if (roureCalcRes.IsResaltOk)
 				{
 					result = true;
@@ -84,7 +84,7 @@ namespace FenviTo
 			}
 			finally
 			{
-				clientTP?.Close();
+				clientTP?.Abort();
 			}
 			return result;
 		}
@@ -99,7 +99,7 @@ namespace FenviTo
 			{
 				clientTP = TariffProviderClientFactory(AppConfig.TmCalcServiceAdress);
 				RouteHeaderCons rt = TypesConverter.ConvertToTariffRouteHeader(routeConsLight);
-				RouteConsCalcResult roureRealCalcResExt = clientTP.CalculateRouteCons(DateTime.Now, rt, _instInfo, "uk-UA");
+				RouteConsCalcResult roureRealCalcResExt = clientTP.CalculateRouteCons(onDate, rt, _instInfo, "uk-UA");
 				if (roureRealCalcResExt.IsResaltOk)
 				{
 					result = true;
@@ -142,7 +142,7 @@ namespace FenviTo
 			}
 			finally
 			{
-				clientTP?.Close();
+				clientTP?.Abort();
 			}
 			return result;
 		}
@@ -207,7 +207,7 @@ namespace FenviTo
 			}
 			finally
 			{
-				clientTP?.Close();
+				clientTP?.Abort();
 			}
 			return result;
 		}
@@ -223,7 +223,7 @@ namespace FenviTo
 				clientTP = TariffProviderClientFactory(AppConfig.TmCalcServiceAdress);
                 Consignment consignment = TypesConverter.ConvertToTariffConsignment(cons);
 				RouteCons serviceRoute = TypesConverter.ConvertToTariffRouteCons(rt);
-				ConsCalcResultExt calcCons = clientTP.CalculateConsWithRoute(DateTime.Now, consignment, serviceRoute, null, _instInfo, "uk-UA");
+				ConsCalcResultExt calcCons = clientTP.CalculateConsWithRoute(onDate, consignment, serviceRoute, null, _instInfo, "uk-UA");
 				if (calcCons != null)
 				{
 					if (calcCons.IsResaltOk)
@@ -273,7 +273,7 @@ namespace FenviTo
 			}
 			finally
 			{
-				clientTP?.Close();
+				clientTP?.Abort();
 			}
 			return result;
 		}
@@ -330,7 +330,7 @@ namespace FenviTo
 			}
 			finally
 			{
-				clientTP?.Close();
+				clientTP?.Abort();
 			}
 			return result;
 		}

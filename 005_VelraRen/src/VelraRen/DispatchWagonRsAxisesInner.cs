@@ -253,19 +253,19 @@ namespace FenviTo
         private bool ValidateOversize(OversizeLight oversize, string addErrorMsg = "")
         {
             bool res = true;
-            if (oversize.Bottom < _bottomOversizeLimits.Item1 && oversize.Bottom > _bottomOversizeLimits.Item2)
+            if (oversize.Bottom < _bottomOversizeLimits.Item1 || oversize.Bottom > _bottomOversizeLimits.Item2)
             {
                 res = false;
             }
-            else if (oversize.Bottom < _sizeOversizeLimits.Item1 && oversize.Bottom > _sizeOversizeLimits.Item2)
+            else if (oversize.Side < _sizeOversizeLimits.Item1 || oversize.Side > _sizeOversizeLimits.Item2)
             {
                 res = false;
             }
-            else if (oversize.Bottom < _topOversizeLimits.Item1 && oversize.Bottom > _topOversizeLimits.Item2)
+            else if (oversize.Top < _topOversizeLimits.Item1 || oversize.Top > _topOversizeLimits.Item2)
             {
                 res = false;
             }
-            else if (oversize.Bottom < _extraOversizeLimits.Item1 && oversize.Bottom > _extraOversizeLimits.Item2)
+            else if (oversize.Extra < _extraOversizeLimits.Item1 && oversize.Extra > _extraOversizeLimits.Item2)
             {
                 res = false;
             }

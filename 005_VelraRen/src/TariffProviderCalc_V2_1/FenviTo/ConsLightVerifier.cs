@@ -151,7 +151,7 @@ namespace FenviTo
                         _errorSb.AppendLine("Перелік станцій, через які повинен проходити маршрут містить дублі.");
                     }
                     
-                    if (routeHeader.StationFromWagonsSupply != null && routeHeader.StationFrom != null &&
+                    if (routeHeader.StationFromWagonsSupply != null && routeHeader.StationFromWagonsSupply.Id != 0 && routeHeader.StationFrom != null &&
                         routeHeader.StationFromWagonsSupply.RwAdminId != routeHeader.StationFrom.RwAdminId)
                     {
                         res = false;

@@ -1283,7 +1283,7 @@ namespace FenviTo
 			return new ConsCoeffLight
 			{
 				Codes = codes.Select(x => new KeyValuePair<string, int>("", (int)x)).ToList(),
-				IsByDefault=true
+				IsByDefault=codes.Length == 0
 			};
 		}
 
@@ -1296,7 +1296,8 @@ namespace FenviTo
 
 		private static DispatchLight GetDispatchByComType(int type)
 		{
-			return DispatchLight._DispatchTypes.FirstOrDefault(x => (int)(long)x.DispatchTypeId == type);
+			DispatchLight proto = DispatchLight._DispatchTypes.FirstOrDefault(x => (int)(long)x.DispatchTypeId == type);
+			return proto == null ? null : (DispatchLight)Activator.CreateInstance(proto.GetType());
 		}
 
 		private static ConsLocomotiveLight ConvertToConsLocomotiveLight(int type)
@@ -1531,7 +1532,8 @@ namespace FenviTo
 
 		private static DispatchLight GetDispatchByType(int type)
 		{
-			return DispatchLight._DispatchTypes.FirstOrDefault(x => (int)x.DispatchTypeId == type);
+			DispatchLight proto = DispatchLight._DispatchTypes.FirstOrDefault(x => (int)x.DispatchTypeId == type);
+			return proto == null ? null : (DispatchLight)Activator.CreateInstance(proto.GetType());
 		}
 
 		private static ConsLocomotiveLight ConvertToConsLocomotiveLight(ConsLocomotiveSharp consLoco)
@@ -1552,7 +1554,8 @@ namespace FenviTo
 				StationTo = ConvertToStationExtLight(header.StationTo),
 				StationToBack = header.StationToBack.ESR != 0 ? ConvertToStationExtLight(header.StationToBack) : null,
 				TypeFormation = new KeyValuePair<string, int>("", (int)header.TypeFormation),
-				ViaStations = header.StationsVia.Select(x => ConvertToStationExtLight(x)).ToList()
+				ViaStations = header.StationsVia.Select(x => ConvertToStationExtLight(x)).ToList(),
+				SegmentsTariffLenght = ConvertToTariffSementsSettingsLight(header.TariffSegmentSettings)
 			};
 		}
 
@@ -1611,7 +1614,7 @@ namespace FenviTo
 			return new ConsCoeffLight
 			{
 				Codes = codes.Select(x => new KeyValuePair<string, int>("", (int)x)).ToList(),
-				IsByDefault = true
+				IsByDefault = codes.Count == 0
 			};
 		}
 

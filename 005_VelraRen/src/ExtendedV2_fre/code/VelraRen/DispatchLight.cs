@@ -120,7 +120,8 @@ namespace FenviTo
             new DispatchWagonCargoSetInner(),
             new DispatchWagonClutchInner(),
             new DispatchWagonEmptyInner(),
-            new DispatchWagonLoadInner()
+            new DispatchWagonLoadInner(),
+            new DispatchWagonRsAxisesInner()
         };
 
         internal abstract bool ValidateAndFix(ConsLight cons, out string error);
