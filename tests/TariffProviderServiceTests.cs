@@ -25,6 +25,8 @@ namespace RailwayTariff.Tests
             {
                 StationFrom = new Station(stations[0], stations[0] / 1000),
                 StationTo = new Station(stations[stations.Length - 1], stations[stations.Length - 1] / 1000),
+                CountrySource = new Country { Code = 643 },
+                CountryTarget = new Country { Code = 643 },
             };
             for (int i = 1; i < stations.Length - 1; i++)
                 header.ViaStations.Add(new Station(stations[i], stations[i] / 1000));
