@@ -572,7 +572,7 @@ namespace TMCalcExtended
                     , terRegRwAdmin = 0
                     , regRwAdmin = 0;
                 
-                FormationPlanEnum formationPlanEnum = FormationPlanEnum.Blocky;
+                FormationPlanEnum formationPlanEnum = FormationPlanEnum.Wagon;
                 int purposeDispatch = 1;
                 float DispatchWeight, FreightTonnage;
                 int cargoValue;
@@ -636,7 +636,7 @@ namespace TMCalcExtended
                 DateTime dispatchDateTime;
                 isConverted &= DateTime.TryParseExact(inputWords[0], "dd.MM.yyyy", null, System.Globalization.DateTimeStyles.None, out dispatchDateTime);
 
-                if (formationPlanEnum == FormationPlanEnum.Blocky)
+                if (formationPlanEnum == FormationPlanEnum.Wagon)
                 {
                     if (!isNotSendMerge)
                     {
@@ -663,7 +663,7 @@ namespace TMCalcExtended
                 
                 isConverted &= int.TryParse(dispatchProperties[3], out embargoKind);
                 
-                if (formationPlanEnum == FormationPlanEnum.Blocky)
+                if (formationPlanEnum == FormationPlanEnum.Wagon)
                 {
                     if (dispatchProperties[4][0] - 48 == 0)
                         isConverted &= true;
@@ -755,7 +755,7 @@ namespace TMCalcExtended
                     rLight.CountrySource = new KeyValuePair<string, int>("", sourceCountry);
                     rLight.CountryTarget = new KeyValuePair<string, int>("", destCountry);
 
-                    if (formationPlanEnum == FormationPlanEnum.Blocky)
+                    if (formationPlanEnum == FormationPlanEnum.Wagon)
                         rLight.TypeFormation = new KeyValuePair<string, int>("", 1);
                     else
                     {
@@ -765,7 +765,7 @@ namespace TMCalcExtended
                             rLight.TypeFormation = new KeyValuePair<string, int>("", 3);
                     }
 
-                    if (!isNotSendMerge && formationPlanEnum == FormationPlanEnum.Blocky)
+                    if (!isNotSendMerge && formationPlanEnum == FormationPlanEnum.Wagon)
                     {
                         cargoMerge.EtsngCode = etsngCode;
                         cargoMerge.GngCode = gngCode;
@@ -933,25 +933,19 @@ namespace TMCalcExtended
                         item.TariffLenght = tariffLenght;
 
                         int postType;
-                        if (!int.TryParse(s1[2], out postType))
+                        if (!int.TryParse(s1[2], out postType) || !Enum.IsDefined(typeof(PostsTypeEnum), postType))
                         {
-                            if (!Enum.IsDefined(typeof(PostsTypeEnum), postType))
-                            {
                                 res = false;
                                 return res;
-                            }
                         }
                         item.PostType = (PostsTypeEnum)postType;
 
 
                         int transportationKind;
-                        if (!int.TryParse(s1[3], out transportationKind))
+                        if (!int.TryParse(s1[3], out transportationKind) || !Enum.IsDefined(typeof(TransportationKindEnum), transportationKind))
                         {
-                            if (!Enum.IsDefined(typeof(TransportationKindEnum), transportationKind))
-                            {
                                 res = false;
                                 return res;
-                            }
                         }
                         item.TransportationKind = (TransportationKindEnum)transportationKind;
 

@@ -27,40 +27,40 @@ namespace TMCalcExtended
             return (LordaLia.Tariff.TariffProviderContracts.PostsTypeEnum)kind;
         }
 
-        private static RsReplacesEnum RsReplacesConvert(int purpose)
+        private static LordaLia.Tariff.TariffProviderContracts.RsReplacesEnum RsReplacesConvert(int purpose)
         {
-            return (RsReplacesEnum)purpose;
+            return (LordaLia.Tariff.TariffProviderContracts.RsReplacesEnum)purpose;
         }
 
-        private static OwnershipTypeEnum OwnershipTypeConvert(int purpose)
+        private static LordaLia.Tariff.TariffProviderContracts.OwnershipTypeEnum OwnershipTypeConvert(int purpose)
         {
-            return (OwnershipTypeEnum)purpose;
+            return (LordaLia.Tariff.TariffProviderContracts.OwnershipTypeEnum)purpose;
         }
 
         private static DispatchTypeEnum DispatchTypeConvert(int baseType)
         {
             DispatchTypeEnum param = (DispatchTypeEnum)baseType;
-            return param == DispatchTypeEnum.EPL_CARGO_WITHOUT_OPR
-                 ? DispatchTypeEnum.EPL
+            return param == DispatchTypeEnum.Small
+                 ? DispatchTypeEnum.Wagonload
                  : param;
         }
 
-        private static DispatchComeBackEnum DispatchComeBackConvert(int comeBack)
+        private static LordaLia.Tariff.TariffProviderContracts.DispatchComeBackEnum DispatchComeBackConvert(int comeBack)
         {
-            return (DispatchComeBackEnum)comeBack;
+            return (LordaLia.Tariff.TariffProviderContracts.DispatchComeBackEnum)comeBack;
         }
 
-        private static DispatchSpeedEnum DispatchSpeedConvert(int speed)
+        private static LordaLia.Tariff.TariffProviderContracts.DispatchSpeedEnum DispatchSpeedConvert(int speed)
         {
-            DispatchSpeedEnum param = (DispatchSpeedEnum)speed;
-            return param == DispatchSpeedEnum.EPL_TEST_TRIP
-                ? DispatchSpeedEnum.NORMAL_DELIVERY_SPEED
+            LordaLia.Tariff.TariffProviderContracts.DispatchSpeedEnum param = (LordaLia.Tariff.TariffProviderContracts.DispatchSpeedEnum)speed;
+            return param == LordaLia.Tariff.TariffProviderContracts.DispatchSpeedEnum.Freight
+                ? LordaLia.Tariff.TariffProviderContracts.DispatchSpeedEnum.Freight
                 : param;
         }
 
-        private static DispatchLocomotiveEnum DispatchLocomotiveConvert(int locomotive)
+        private static LordaLia.Tariff.TariffProviderContracts.DispatchLocomotiveEnum DispatchLocomotiveConvert(int locomotive)
         {
-            return (DispatchLocomotiveEnum)locomotive;
+            return (LordaLia.Tariff.TariffProviderContracts.DispatchLocomotiveEnum)locomotive;
         }
 
         #endregion

@@ -209,7 +209,7 @@ namespace TMCalcExtended
         {
             int result = 0;
 
-            if (measure.Item2 == MeasureUnitEnum.NC)
+            if (measure.Item2 == MeasureUnitEnum.NONE)
             {
                     if (measure.Item1 == MeasureUnitEnum.WG)
                         result = tariffUnit.WagonCount;
@@ -272,7 +272,7 @@ namespace TMCalcExtended
             */
             if (wagons != null && wagons.Count > 0)
             {
-                if (formation == FormationPlanEnum.Train)
+                if (formation == FormationPlanEnum.Wagon)
                 {
                     if (wagons[0].Count > 1)
                         catCode = 6;

@@ -48,7 +48,7 @@ namespace TMCalcExtended
             {
                 trpService = TariffProviderClientFactory(AppConfig.TMCalcServiceAdress);
                 var vvr = TypesConverter.ConvertToTariffRouteHeader(routeLight);
-                vvr.TypeFormation = LordaLia.Tariff.TariffProviderContracts.FormationPlanEnum.FactByFact;
+                vvr.TypeFormation = LordaLia.Tariff.TariffProviderContracts.FormationPlanEnum.Shortest;
                 var routeCalcRes= trpService.CalculateRoute(onDate, vvr , _instInfo, "uk-UA");
 
                 if(routeCalcRes.IsResaltOk)
