@@ -341,17 +341,11 @@ namespace TMCalcExtended
             CodeTariff[] tariffCodes;
             if (_tarifProvider.GetTariffCodes(out tariffCodes))
             {
-                bool tmpIsFirst = true;
                 foreach (var tCode in tariffCodes)
                 {
-                    if (tmpIsFirst)
-                        tmpIsFirst = false;
-                    else
-                        strBuilder.Append("\n");
-
                     if (inputValues.Length == 0)
                     {
-                        strBuilder.Append(string.Format("{0}#{1}#{2}#{3}#{4}#{5}", tCode.SchemeUsing, tCode.ParentCode, tCode.Code, tCode.Name, tCode.IsShowInDoc ? "1" : "0", tCode.Mode));
+                        strBuilder.Append(strBuilder.Length > 0 ? "\n" : "").Append(string.Format("{0}#{1}#{2}#{3}#{4}#{5}", tCode.SchemeUsing, tCode.ParentCode, tCode.Code, tCode.Name, tCode.IsShowInDoc ? "1" : "0", tCode.Mode));
                     }
                     else if (inputValues.Length == 1)
                     {
@@ -360,7 +354,7 @@ namespace TMCalcExtended
                         {
                             if (tCode.Mode == fMode)
                             {
-                                strBuilder.Append(string.Format("{0}#{1}#{2}#{3}#{4}#{5}", tCode.SchemeUsing, tCode.ParentCode, tCode.Code, tCode.Name, tCode.IsShowInDoc ? "1" : "0", tCode.Mode));
+                                strBuilder.Append(strBuilder.Length > 0 ? "\n" : "").Append(string.Format("{0}#{1}#{2}#{3}#{4}#{5}", tCode.SchemeUsing, tCode.ParentCode, tCode.Code, tCode.Name, tCode.IsShowInDoc ? "1" : "0", tCode.Mode));
                             }
                         }
                     }
@@ -370,7 +364,7 @@ namespace TMCalcExtended
                         if ((string.IsNullOrWhiteSpace(inputValues[0]) || (!string.IsNullOrWhiteSpace(inputValues[0]) && uint.TryParse(inputValues[0], out fMode) && tCode.Mode == fMode)) &&
                             (string.IsNullOrWhiteSpace(inputValues[1]) || (!string.IsNullOrWhiteSpace(inputValues[1]) && uint.TryParse(inputValues[1], out fParentCode) && tCode.ParentCode == fParentCode)))
                         {
-                            strBuilder.Append(string.Format("{0}#{1}#{2}#{3}#{4}#{5}", tCode.SchemeUsing, tCode.ParentCode, tCode.Code, tCode.Name, tCode.IsShowInDoc ? "1" : "0", tCode.Mode));
+                            strBuilder.Append(strBuilder.Length > 0 ? "\n" : "").Append(string.Format("{0}#{1}#{2}#{3}#{4}#{5}", tCode.SchemeUsing, tCode.ParentCode, tCode.Code, tCode.Name, tCode.IsShowInDoc ? "1" : "0", tCode.Mode));
                         }
                     }
                     else if (inputValues.Length == 3)
@@ -384,7 +378,7 @@ namespace TMCalcExtended
                                 uint fCode;
                                 if (string.IsNullOrWhiteSpace(inputValues[2]) || (!string.IsNullOrWhiteSpace(inputValues[2]) && uint.TryParse(inputValues[2], out fCode) && tCode.Code == fCode))
                                 {
-                                    strBuilder.Append(string.Format("{0}#{1}#{2}#{3}#{4}#{5}", tCode.SchemeUsing, tCode.ParentCode, tCode.Code, tCode.Name, tCode.IsShowInDoc ? "1" : "0", tCode.Mode));
+                                    strBuilder.Append(strBuilder.Length > 0 ? "\n" : "").Append(string.Format("{0}#{1}#{2}#{3}#{4}#{5}", tCode.SchemeUsing, tCode.ParentCode, tCode.Code, tCode.Name, tCode.IsShowInDoc ? "1" : "0", tCode.Mode));
                                 }
                             }
                         }
@@ -531,7 +525,7 @@ namespace TMCalcExtended
                 {
                     route.StationFrom = new StationLight(Helper.Ecp5ToEcp6(inputValues[0]));
                     route.StationTo = new StationLight(Helper.Ecp5ToEcp6(inputValues[inputValues.Length - 1]));
-                    for (int j = 1; j < inputValues.Length - 2; j++)
+                    for (int j = 1; j < inputValues.Length - 1; j++)
                     {
                         StationLight via = new StationLight(Helper.Ecp5ToEcp6(inputValues[j]));
                         route.ViaStations.Add(via);
@@ -1033,12 +1027,13 @@ namespace TMCalcExtended
                     foreach (var countryUnit in country.CountryUnits)
                     {
                         TempConsData data = new TempConsData();
-                        consouts = ConsTempResultIterator(countryUnit, data, cons, inputInfo);
-                        foreach (var c in consouts)
+                        var unitOuts = ConsTempResultIterator(countryUnit, data, cons, inputInfo);
+                        foreach (var c in unitOuts)
                         {
                             if (c.Source != null && _knownPostParseFix.ContainsKey(c.Source.GetType()))
                                 _knownPostParseFix[c.Source.GetType()].Invoke(c, data, inputInfo);
                         }
+                        consouts.AddRange(unitOuts);
                     }
                 }
                 TempLogData rowNumber = new TempLogData();
@@ -1415,10 +1410,14 @@ namespace TMCalcExtended
                     Directory.CreateDirectory(Path.GetDirectoryName(_logPath));
                     var fInfo = new FileInfo(_logPath);
                     fInfo.Create().Dispose();
+                    try
+                    {
                     var fileSec = fInfo.GetAccessControl();
                     var account = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
                     fileSec.AddAccessRule(new FileSystemAccessRule(account, FileSystemRights.ReadAndExecute, AccessControlType.Allow));
                     fInfo.SetAccessControl(fileSec);
+                    }
+                    catch (PlatformNotSupportedException) { } // платформа без ACL
                 }
                 if (_logStream == null)
                     _logStream = new FileStream(_logPath, FileMode.Append, FileSystemRights.AppendData, FileShare.ReadWrite, 4096, FileOptions.None);

@@ -85,7 +85,7 @@ namespace TMCalcExtended
                 case ResultCalculationEnum.Ok:
                     break;
                 case ResultCalculationEnum.ErrorFault:
-                    errorMessage = _FaultErrorMsg;
+                    errorMessage = ex != null ? string.Format("{0}: {1}", _FaultErrorMsg, ex.Message) : _FaultErrorMsg;
                     break;
                 case ResultCalculationEnum.ErrorInnerException:
                     if (ex != null)

@@ -96,7 +96,7 @@ namespace TMCalcExtended
             }
             finally
             {
-                trpService?.Close();
+                trpService?.Abort();
             }
 
             return false;
@@ -112,7 +112,7 @@ namespace TMCalcExtended
             {
                 trpService = TariffProviderClientFactory(AppConfig.TMCalcServiceAdress);
                 var vvr = TypesConverter.ConvertToTariffRouteHeader(routeConsLight);
-                var routeCalcRes = trpService.CalculateRouteCons(System.DateTime.Now, vvr, _instInfo, "uk-UA");
+                var routeCalcRes = trpService.CalculateRouteCons(onDate, vvr, _instInfo, "uk-UA");
 
                 trpService?.Close();
 
@@ -160,7 +160,7 @@ namespace TMCalcExtended
             }
             finally
             {
-                trpService?.Close();
+                trpService?.Abort();
             }
 
             return false;
@@ -222,7 +222,7 @@ namespace TMCalcExtended
             }
             finally
             {
-                trpService?.Close();
+                trpService?.Abort();
             }
             return false;
         }
@@ -284,7 +284,7 @@ namespace TMCalcExtended
             }
             finally
             {
-                trpService?.Close();
+                trpService?.Abort();
             }
 
             return false;
@@ -346,7 +346,7 @@ namespace TMCalcExtended
             }
             finally
             {
-                trpService?.Close();
+                trpService?.Abort();
             }
 
             return false;
@@ -409,7 +409,7 @@ namespace TMCalcExtended
             }
             finally
             {
-                trpService?.Close();
+                trpService?.Abort();
             }
 
             return false;

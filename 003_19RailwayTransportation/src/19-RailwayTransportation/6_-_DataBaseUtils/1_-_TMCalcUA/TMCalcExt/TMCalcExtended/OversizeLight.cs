@@ -41,9 +41,9 @@ namespace TMCalcExtended
       if (oversize.Length > 4 | oversize.Length == 0)
         throw new System.ArgumentException("Invalid oversize array length!");
       _bottom = oversize[0];
-      _side = oversize[0];
-      _top = oversize[0];
-      _extra = oversize[0];
+      _side = oversize[1];
+      _top = oversize[2];
+      _extra = oversize[3];
     }
 
     public int[] GetDegreeOversized()
