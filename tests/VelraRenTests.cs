@@ -98,7 +98,7 @@ namespace RailwayTariff.Tests
         }
 
         // what the host returns, read as the client's proxy type, as WCF does
-        static T AsProxy<T>(object hostObject)
+        internal static T AsProxy<T>(object hostObject)
         {
             using (var ms = new MemoryStream())
             {

@@ -150,18 +150,20 @@ namespace TariffServerStub
                 decimal cost = length * rate;
                 var costValue = new CostValue(1, 2, cost, 0m, cost);
                 var basic = new TariffUnitBasic { Name = "Base rate per km", TariffBasic = Tuple.Create(1, rate), Formula = "10 x " + units + " + 0.5 x " + weight };
-                var coeffUnit = new CoeffUnit { Name = "Length, km", Formula = length.ToString(), Value = new CostValue(1, 0, length, 0m, length) };
-                var coeffValue = new CoeffValueUnit { Name = "Length coefficient", CoeffValue = length, SumBefore = Tuple.Create(1, rate), SumAfter = Tuple.Create(1, cost), Round = 2 };
+                var coeffUnit = new CoeffUnit { Name = "Length, km", Formula = length.ToString(), CodeTariff = 11, Value = new CostValue(1, 0, length, 0m, length), OriginalValue = new CostValue(1, 0, length, 0m, length) };
+                var coeffValue = new CoeffValueUnit { Name = "Length coefficient", CodeTariff = 12, CoeffValue = length, SumBefore = Tuple.Create(1, rate), SumAfter = Tuple.Create(1, cost), Round = 2 };
                 var unitResult = new TariffUnitResult
                 {
                     Tariff = costValue,
                     WagonCount = isContainers ? wagons.Count : units,
                     ContainerCount = isContainers ? units : 0,
                     WagonCargoWeight = weight,
+                    WagonWeightCalc = weight,
+                    TariffUnit = new CostValue(1, 2, rate, 0m, rate),
                     BasicTariff = Tuple.Create(1, rate),
                     Childs = new List<LogUnitResult> { basic, coeffUnit, coeffValue },
                 };
-                var tariffResult = new TariffResult { Tariff = costValue, Childs = new List<LogUnitResult> { unitResult } };
+                var tariffResult = new TariffResult { Tariff = costValue, TariffUnit = new CostValue(1, 2, rate, 0m, rate), Childs = new List<LogUnitResult> { unitResult } };
                 var countryUnit = new CountryUnit
                 {
                     CountryId = segment.FirstStation.RwAdminId,
