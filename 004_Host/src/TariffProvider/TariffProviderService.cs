@@ -70,7 +70,8 @@ namespace PrivaFen
         /// </summary>
         private T Call<T>(string productKey, string name, Func<ITariffProvider, T> call)
         {
-            ITariffProvider channel = new ChannelFactory<ITariffProvider>(_binding, _address).CreateChannel();
+            var factory = new ChannelFactory<ITariffProvider>(_binding, _address);
+            ITariffProvider channel = factory.CreateChannel();
             try
             {
                 T res;
@@ -81,12 +82,12 @@ namespace PrivaFen
                         OperationContext.Current.OutgoingMessageHeaders.Add(MessageHeader.CreateHeader("BehaviorData", "http://tempuri.org/", behaviorData));
                     res = call(channel);
                 }
-                ((IClientChannel)channel).Close();
+                factory.Close();
                 return res;
             }
             catch (Exception ex)
             {
-                ((IClientChannel)channel).Abort();
+                factory.Abort();
                 _log(name + " error: " + ex.Message);
                 throw new FaultException<string>(ex.Message, ex.Message);
             }
