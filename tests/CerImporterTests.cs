@@ -47,6 +47,16 @@ namespace RailwayTariff.Tests
                 Assert.Single(s.Certificates);
                 Assert.Equal("CN=CerImporter Test", s.Certificates[0].Subject);
             }
+
+            // without -n the store is My
+            Assert.Equal(0, Run("-f=" + Pfx + " -w=pw -u", out _));
+            using (var s = new X509Store(StoreName.My, StoreLocation.CurrentUser))
+            {
+                s.Open(OpenFlags.ReadWrite);
+                var imported = s.Certificates.Find(X509FindType.FindBySubjectDistinguishedName, "CN=CerImporter Test", false);
+                Assert.NotEmpty(imported);
+                s.RemoveRange(imported);
+            }
         }
 
         [Fact]

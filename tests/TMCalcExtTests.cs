@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -76,6 +77,8 @@ namespace RailwayTariff.Tests
             badWeight[10] = "abc";
             Assert.Equal("Input params error!", Execute(calc, "2.5", string.Join("\n", badWeight)));
             Assert.Equal("Input params error!", calc.TM_GETLASTERROR());
+            // too few lines fail in the parser, and the failure comes back as the answer
+            Assert.Equal("Input params error!", Execute(calc, "2.5", string.Join("\n", Cons25.Take(5))));
         }
 
         [Fact]
@@ -100,6 +103,32 @@ namespace RailwayTariff.Tests
             Assert.Equal(2, ((RouteHeaderLight)args[1]).ViaStations.Count);
             Assert.True(Private<bool>(calc, "ParseRouteLenght", "20*100*1*128", null));
             Assert.False(Private<bool>(calc, "ParseRouteLenght", "20*100*3*128", null));
+
+            // special rates: sender, seller (the forwarder) and recipient in fields 11, 12 and 13 of line 18
+            string[] input = (string[])Cons25.Clone();
+            input[17] = "0#0#00#0#0#0000#0#0#0#0#0#1#2#3#0#20#20";
+            var consArgs = new object[] { string.Join("\n", input), null, null, null, null };
+            Assert.True(Private<bool>(calc, "ParseCons", consArgs));
+            ConsSpecialRateLight rate = ((ConsLight)consArgs[1]).SpecialRate;
+            Assert.Equal(new[] { 1, 2, 3 }, new[] { rate.Sender.Value, rate.Forwarder.Value, rate.Recipient.Value });
+        }
+
+        [Fact]
+        public void ConsCargoesWithoutDispatchOrWithAnEmptyFirstWagon()
+        {
+            var loaded = new WagonLight();
+            loaded.Cargoes.Add(new CargoLight());
+            Assert.Single(new ConsLight { WagonsSet = new List<List<WagonLight>> { new List<WagonLight> { loaded } } }.GetCargoes());
+
+            var container = new ContainerLight();
+            container.Cargoes.Add(new CargoLight());
+            var carrier = new WagonLight { Containers = new List<ContainerLight> { container } };
+            var cons = new ConsLight
+            {
+                Dispatch = new DispatchLight { DispatchBaseType = 2 },
+                WagonsSet = new List<List<WagonLight>> { new List<WagonLight> { new WagonLight { WagonAdditional = true, Containers = new List<ContainerLight>() }, carrier } },
+            };
+            Assert.True(cons.CargoesIsAllSame());
         }
 
         [Fact]
@@ -109,6 +138,14 @@ namespace RailwayTariff.Tests
                 TariffProviderServiceTests.Header(1100, 2050, 2300), "TMCALCEXT", "uk-UA");
             string text = Private<string>(Calc("localhost:18099"), "RouteToString", TypesConverter.ConvertFromTariffRoute(DateTime.Today, r.Route));
             Assert.StartsWith("2" + Environment.NewLine + "1=150,2=350", text);
+
+            // railway 1, 2, then 1 again: the count before the per-railway lines is the number of those lines
+            r = TariffProviderServiceTests.Service().CalcRoute(DateTime.Today,
+                TariffProviderServiceTests.Header(1100, 2050, 1300, 1400), "TMCALCEXT", "uk-UA");
+            string[] lines = Private<string>(Calc("localhost:18099"), "RouteToString", TypesConverter.ConvertFromTariffRoute(DateTime.Today, r.Route)).Split('\n');
+            Assert.Equal("3", lines[0]);
+            Assert.Equal("2", lines[3]);
+            Assert.Equal(2, lines.Skip(4).TakeWhile(l => l.Length > 0).Count());
         }
 
         [Fact]
@@ -116,6 +153,9 @@ namespace RailwayTariff.Tests
         {
             Tariff.ConsCalcResult calc = TariffProviderServiceTests.Service().CalcCons(DateTime.Today,
                 TariffProviderServiceTests.Cons(TariffProviderServiceTests.Header(1100, 2050, 2300), 2, 30f), "TMCALCEXT", "uk-UA");
+            // the first unit under rule 10/01 (normative document 5), and a name with braces
+            calc.CountryResults[0].CountryUnits[0].NormDoc = 5;
+            ((Tariff.TariffUnitBasic)calc.CountryResults[0].CountryUnits[0].Childs[0].Childs[0].Childs[0]).Name = "Rate {km}";
             var ext = VelraRenTests.AsProxy<TMCalcExtended.ServiceTariffProviderProxy.ConsCalcResultExt>(new PrivaFen.ConsCalcResultExt(calc, 500));
             ConsCalcResult cons = TypesConverter.ConvertFromTariffConsCalcResultExt(ext);
             Assert.Equal(500, cons.MaximumCalcCount);
@@ -124,10 +164,11 @@ namespace RailwayTariff.Tests
             string[] rows = text.Split('\n');
             // per country unit: the tariff, the tariff unit and the two coefficient rows (codes 11 and 12)
             Assert.Equal(8, rows.TakeWhile(r => r.Length > 0).Count());
-            Assert.Contains("12#0#7500.0#", rows[3]);
+            Assert.Contains("12#1#7500.0#", rows[3]);
             Assert.Contains("12#0#17500.0#", rows[7]);
             Assert.Contains("2 ваг по 60 т(розрахункова вага:60т). 17500.00", text);
             Assert.Contains("Base rate per km: 50.00", text);
+            Assert.Contains("Rate {km}", text);
             Assert.EndsWith("Термін доставки: " + calc.TravelTime, text);
         }
     }

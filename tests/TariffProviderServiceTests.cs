@@ -74,6 +74,11 @@ namespace RailwayTariff.Tests
             var tariffUnit = (TariffUnitResult)((TariffResult)unit.Childs.Single()).Childs.Single();
             Assert.Equal(2, tariffUnit.WagonCount);
             Assert.Contains(tariffUnit.Childs, c => c is CoeffValueUnit);
+
+            // a header sent without its via-stations list takes the direct route all the same
+            RouteHeaderCons noVia = Header(1100, 1400);
+            noVia.ViaStations = null;
+            Assert.Equal(32000m, Service().CalcCons(DateTime.Today, Cons(noVia, 2, 60f), "VELRAREN", "ru-RU").Tariff.Cost);
         }
 
         [Fact]

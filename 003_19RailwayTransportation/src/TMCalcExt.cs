@@ -7,7 +7,6 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Text;
 using System.Threading;
-using System.Windows.Forms;
 using TMCalcExtended.LightObj;
 using LordaLia.Tariff.TariffProviderContracts;
 using Timer = System.Timers.Timer;
@@ -238,6 +237,11 @@ namespace TMCalcExtended
                 {
                     res.IsOk = true;
                     res.Result = RouteToString(calculatedRoute);
+                    if (_lastError != string.Empty)
+                    {
+                        res.IsOk = false;
+                        res.Result = _lastError;
+                    }
                 }
                 else
                 {
@@ -274,6 +278,11 @@ namespace TMCalcExtended
                     {
                         res.IsOk = true;
                         res.Result = ConsToString(calcResult, inputInfo);
+                        if (_lastError != string.Empty)
+                        {
+                            res.IsOk = false;
+                            res.Result = _lastError;
+                        }
                         _calcCount = calcResult.CalcCount;
                         _maxCalcCount = calcResult.MaximumCalcCount;
                     }
@@ -293,6 +302,11 @@ namespace TMCalcExtended
                         {
                             res.IsOk = true;
                             res.Result = ConsToString(calcResult, inputInfo);
+                            if (_lastError != string.Empty)
+                            {
+                                res.IsOk = false;
+                                res.Result = _lastError;
+                            }
                             _calcCount = calcResult.CalcCount;
                             _maxCalcCount = calcResult.MaximumCalcCount;
                         }
@@ -732,8 +746,8 @@ namespace TMCalcExtended
                     ConsCargoEstimationLight consCargoEstimation = new ConsCargoEstimationLight();
                     ConsSpecialRateLight consSpecialRate = new ConsSpecialRateLight();
 
-                    consSpecialRate.Forwarder = new KeyValuePair<string, int>("", recipientKS);
-                    consSpecialRate.Recipient = new KeyValuePair<string, int>("", sellerKS);
+                    consSpecialRate.Forwarder = new KeyValuePair<string, int>("", sellerKS);
+                    consSpecialRate.Recipient = new KeyValuePair<string, int>("", recipientKS);
                     consSpecialRate.Sender = new KeyValuePair<string, int>("", senderKS);
 
                     cons = new ConsLight();
@@ -877,7 +891,6 @@ namespace TMCalcExtended
             }
             catch (Exception e)
             {
-                MessageBox.Show(string.Format("{0}\r\n{1}", e.ToString(), e.StackTrace));
                 _lastError = string.Format("Cons parse error:\r\n{0}", e.ToString());
                 LogingFunc("Cons parse error: " + e.ToString());
                 res = false;
@@ -972,7 +985,7 @@ namespace TMCalcExtended
                     }
                     _sb.Append("\r\n");
                     _sb.AppendLine();
-                    _sb.AppendLine(route.RwAdminsSegments.Count.ToString());
+                    _sb.AppendLine(route.RwAdminsSegments.Select(s => s.FirstStation.RwAdminId).Distinct().Count().ToString());
 
                     var distinctRws = new Dictionary<int, RouteSegmentLight>();
                     foreach (RouteSegmentLight routeSeg in route.RwAdminsSegments)
@@ -1050,7 +1063,7 @@ namespace TMCalcExtended
                 {
                     res.Append(consout.ToString() + "\n");
                 }
-                return string.Format(string.Format("{0}\n{1}{2}\nТермін доставки: {3}", res, sbLog, _answerFormatVersion, cons.TravelTime));
+                return string.Format("{0}\n{1}{2}\nТермін доставки: {3}", res, sbLog, _answerFormatVersion, cons.TravelTime);
 
             }
             catch (Exception e)
@@ -1105,10 +1118,10 @@ namespace TMCalcExtended
             var unitSource = (TariffResult)unit;
             ConsTempResult outTemp = new ConsTempResult();
             outTemp.Code = 0;
-            ConsTempResult.NormDoc = data.CountryUnint.NormDoc == NormDocEnum.PR_10_01 ? 1 : 0;
+            outTemp.NormDoc = data.CountryUnint.NormDoc == NormDocEnum.PR_10_01 ? 1 : 0;
             outTemp.UnitSumAfter = 0;
             outTemp.Volume = 0;            
-            ConsTempResult.MinWeight = 0;
+            outTemp.MinWeight = 0;
             outTemp.Measure = Helper.MeasureCodeConverter(unitSource.Measure);
             outTemp.CurrencyCountryCode = Helper.GetCurencyCountryCode(cons.Tariff.CurrencyId, cons.CountryResults[0].CountryUnits[0].CountryId);
             outTemp.SpecTarif = 0;
@@ -1126,10 +1139,10 @@ namespace TMCalcExtended
             var unitSource = (TariffUnitResult)unit;
             ConsTempResult outTemp = new ConsTempResult();
             outTemp.Code = 0;
-            ConsTempResult.NormDoc = data.CountryUnint.NormDoc == NormDocEnum.PR_10_01 ? 1 : 0;
+            outTemp.NormDoc = data.CountryUnint.NormDoc == NormDocEnum.PR_10_01 ? 1 : 0;
             outTemp.UnitSumAfter = unitSource.BasicTariff.Item2;
             outTemp.Volume = Helper.GetVolumeByMeasure(unitSource.Measure, data.CountryUnint, unitSource, inputInfo);
-            ConsTempResult.MinWeight = unitSource.WagonWeightCalc == unitSource.WagonCargoWeight ? 0 : 1;
+            outTemp.MinWeight = unitSource.WagonWeightCalc == unitSource.WagonCargoWeight ? 0 : 1;
             outTemp.Measure = Helper.MeasureCodeConverter(unitSource.Measure);
             outTemp.CurrencyCountryCode = Helper.GetCurencyCountryCode(cons.Tariff.CurrencyId, cons.CountryResults[0].CountryUnits[0].CountryId);
             outTemp.SpecTarif = (int)unitSource.SpecialRate;
@@ -1150,10 +1163,10 @@ namespace TMCalcExtended
             var unitSource = (CoeffUnit)unit;
             ConsTempResult outTemp = new ConsTempResult();
             outTemp.Code = unitSource.CodeTariff;
-            ConsTempResult.NormDoc = data.CountryUnint.NormDoc == NormDocEnum.PR_10_01 ? 1 : 0;
+            outTemp.NormDoc = data.CountryUnint.NormDoc == NormDocEnum.PR_10_01 ? 1 : 0;
             outTemp.UnitSumAfter = unitSource.OriginalValue.Cost;
             outTemp.Volume = Helper.GetVolumeByMeasure(unitSource.Measure, data.CountryUnint, data.TariffUnit, inputInfo);
-            ConsTempResult.MinWeight = data.TariffUnit.WagonWeightCalc == data.TariffUnit.WagonCargoWeight ? 0 : 1;
+            outTemp.MinWeight = data.TariffUnit.WagonWeightCalc == data.TariffUnit.WagonCargoWeight ? 0 : 1;
             outTemp.Measure = Helper.MeasureCodeConverter(unitSource.Measure);
             outTemp.CurrencyCountryCode = Helper.GetCurencyCountryCode(cons.Tariff.CurrencyId, cons.CountryResults[0].CountryUnits[0].CountryId);
             outTemp.SpecTarif = 0;
@@ -1170,10 +1183,10 @@ namespace TMCalcExtended
             var unitSource = (CoeffValueUnit)unit;
             ConsTempResult outTemp = new ConsTempResult();
             outTemp.Code = unitSource.CodeTariff;
-            ConsTempResult.NormDoc = data.CountryUnint.NormDoc == NormDocEnum.PR_10_01 ? 1 : 0;
+            outTemp.NormDoc = data.CountryUnint.NormDoc == NormDocEnum.PR_10_01 ? 1 : 0;
             outTemp.UnitSumAfter = unitSource.SumAfter.Item2;
             outTemp.Volume = Helper.GetVolumeByMeasure(unitSource.Measure, data.CountryUnint, data.TariffUnit, inputInfo);
-            ConsTempResult.MinWeight = data.TariffUnit.WagonWeightCalc == data.TariffUnit.WagonCargoWeight ? 0 : 1;
+            outTemp.MinWeight = data.TariffUnit.WagonWeightCalc == data.TariffUnit.WagonCargoWeight ? 0 : 1;
             outTemp.Measure = Helper.MeasureCodeConverter(unitSource.Measure);
             outTemp.CurrencyCountryCode = Helper.GetCurencyCountryCode(cons.Tariff.CurrencyId, cons.CountryResults[0].CountryUnits[0].CountryId);
             outTemp.SpecTarif = 0;
@@ -1425,9 +1438,8 @@ namespace TMCalcExtended
                 _logStream.Write(b, 0, b.Length);
                 _logStream.Flush();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                MessageBox.Show(ex.ToString());
             }
             finally
             {

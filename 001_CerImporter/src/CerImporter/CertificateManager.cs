@@ -130,7 +130,7 @@ namespace CerImporter
 
                     mCertStore.Add(cert);
 
-                    SetKeyPermissionEveryone(cert);
+                    SetKeyPermissionNetworkService(cert);
 
                     // Add certificate authority ?
                     if (isAddAuthority)
@@ -274,7 +274,7 @@ namespace CerImporter
             return result;
         }
 
-        private static void SetKeyPermissionEveryone(X509Certificate2 certificate)
+        private static void SetKeyPermissionNetworkService(X509Certificate2 certificate)
         {
             RSACryptoServiceProvider rsa = certificate.PrivateKey as RSACryptoServiceProvider;
 
@@ -288,7 +288,7 @@ namespace CerImporter
                     CryptoKeySecurity = info.CryptoKeySecurity
                 };
 
-                var sid = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
+                var sid = new SecurityIdentifier(WellKnownSidType.NetworkServiceSid, null);
 
                 CryptoKeyAccessRule rule = new CryptoKeyAccessRule(
                     sid,
@@ -303,7 +303,7 @@ namespace CerImporter
                 }
             }
             return;
-        }   // конец SetKeyPermissionEveryone
+        }   // конец SetKeyPermissionNetworkService
 
         /// <summary>
         /// Открыть консоль.

@@ -192,7 +192,7 @@ namespace CerImporter
             UsersCommand = commandTypeEnum.Empty;
             FileName = null;
             Password = null;
-            StoreName = null;
+            StoreName = System.Security.Cryptography.X509Certificates.StoreName.My.ToString();
             IsClearBeforeAdd = false;
             IsAddCertificateAuthority = false;
             ErrorCode = 0;

@@ -153,7 +153,7 @@ namespace LordaLia.Tariff.TariffProviderContracts
 
         public int GetTravelTime()
         {
-            return _countryUnits.Max(p => p.TravelTime);
+            return _countryUnits.Select(p => p.TravelTime).DefaultIfEmpty().Max();
         }
         
     }

@@ -51,7 +51,8 @@ namespace LordaLia.Tariff.TariffProviderContracts
                             CountryTarget = CountryTarget,
                             TypeFormation = TypeFormation,
                         };
-                        routeHeader.ViaStations.AddRange(ViaStations);
+                        if (ViaStations != null)
+                            routeHeader.ViaStations.AddRange(ViaStations);
                     }
                     break;
                 case ReasonCalculationEnum.BackRoute:

@@ -43,7 +43,7 @@ namespace TMCalcExtended
         return result;
       else if (Dispatch.DispatchBaseType != 2)
       {
-        CargoLight cg = _wagonsSet.Count > 0 ? _wagonsSet[0][0].Cargoes.Count > 0 ? _wagonsSet[0][0].Cargoes[0] : null : null;
+        CargoLight cg = GetWagons().Select(p => p.Cargoes.FirstOrDefault()).FirstOrDefault();
         if (cg == null)
           result = GetWagons().FirstOrDefault(p => !p.WagonAdditional & p.Cargoes.Count > 0) == null;
         else 
@@ -51,7 +51,7 @@ namespace TMCalcExtended
       }
       else if (Dispatch.DispatchBaseType == 2)
       {
-        CargoLight cg = _wagonsSet.Count > 0 ? _wagonsSet[0][0].Containers[0].Cargoes.Count > 0 ? _wagonsSet[0][0].Containers[0].Cargoes[0] : null : null;
+        CargoLight cg = GetContainers().Select(p => p.Cargoes.FirstOrDefault()).FirstOrDefault();
         if (cg == null)
           result = GetContainers().FirstOrDefault(p => p.Cargoes.Count > 0) == null;
         else 
@@ -119,7 +119,7 @@ namespace TMCalcExtended
       {
         foreach (var wagon in wSet)
         {
-          if (_dispatch.DispatchBaseType == 2)
+          if (_dispatch != null && _dispatch.DispatchBaseType == 2)
           {
             foreach (var cont in wagon.Containers)
             {

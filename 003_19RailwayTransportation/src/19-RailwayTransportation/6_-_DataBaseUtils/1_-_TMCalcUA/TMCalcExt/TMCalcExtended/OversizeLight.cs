@@ -38,7 +38,7 @@ namespace TMCalcExtended
 
     public void SetOversize(int[] oversize)
     {
-      if (oversize.Length > 4 | oversize.Length == 0)
+      if (oversize.Length != 4)
         throw new System.ArgumentException("Invalid oversize array length!");
       _bottom = oversize[0];
       _side = oversize[1];

@@ -40,7 +40,7 @@ namespace TMCalcExtended
     public override bool Equals(object obj)
     {
       RouteHeaderConsLight header = obj as RouteHeaderConsLight;
-      return header != null && this.GetHashCode() == header.GetHashCode();
+      return header != null && GetStationList() == header.GetStationList();
     }
   }
 }

@@ -21,6 +21,7 @@ namespace TMCalcExtended
     {
       if (header != null)
       {
+        _name = header._name;
         _typeFormationAutoSelection = header.TypeFormationAutoSelection;
         _typeFormation = header.TypeFormation;
         _countrySource = header.CountrySource;

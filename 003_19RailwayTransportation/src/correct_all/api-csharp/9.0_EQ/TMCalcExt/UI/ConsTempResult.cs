@@ -5,12 +5,11 @@ namespace TMCalcExtended
     /// </summary>
     class ConsTempResult
     {
-        public static int NormDoc { get; set; }
-        public static int MinWeight { get; set; }
-
         public int Code { get; set; }
+        public int NormDoc { get; set; }
         public decimal UnitSumAfter { get; set; }
         public int Volume { get; set; }
+        public int MinWeight { get; set; }
         public int Measure { get; set; }
         public int CurrencyCountryCode { get; set; }
         public int SpecTarif { get; set; }
