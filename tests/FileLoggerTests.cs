@@ -58,5 +58,20 @@ namespace RailwayTariff.Tests
             Assert.DoesNotContain("aaaa", File.ReadAllText(path));
             Assert.Contains("after backup", File.ReadAllText(path));
         }
+
+        [Fact]
+        public void SavingGoesOnAfterAFailedSave()
+        {
+            string path = Path.Combine(NewFolder(), "app.log");
+            using (var log = new FileLogger(path))
+            {
+                log.Save("first");
+                File.Delete(path);
+                log.Save("lost");
+                Assert.NotEqual(string.Empty, log.LastErrorMessage);
+                log.Save("after");
+            }
+            Assert.Contains("after", File.ReadAllText(path));
+        }
     }
 }

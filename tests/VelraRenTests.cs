@@ -76,6 +76,12 @@ namespace RailwayTariff.Tests
             ResultConsSharp res = sharp.CalculateCons(cons);
             Assert.False(res.IsOk);
             Assert.Contains("License missing or corrupted", res.ErrorMessage);
+
+            // no return station, and the locomotive type carried as a data member
+            cons.RouteHeader.StationToBack = null;
+            Assert.Contains("License missing or corrupted", sharp.CalculateCons(cons).ErrorMessage);
+            var locomotive = new ConsLocomotiveSharp { DeclaredType = DispatchLocomotiveEnum.OwnDiesel };
+            Assert.Equal(DispatchLocomotiveEnum.OwnDiesel, AsProxy<ConsLocomotiveSharp>(locomotive).DeclaredType);
         }
 
         [Fact]
@@ -87,6 +93,23 @@ namespace RailwayTariff.Tests
             ResultConsCom badWeight = com.CalculateCons(ComCons(200006, 0f));
             Assert.False(badWeight.IsOk);
             Assert.DoesNotContain("Помилка отримання статусу сервіса", badWeight.ErrorMessage);
+
+            // an extra oversize past 8, and a wagon purpose of 0, are refused with their messages
+            ConsCom oversize = ComCons(200006, 60f);
+            oversize.Wagons[0].WagonOversize = new[] { 0, 0, 0, 9 };
+            Assert.Contains("Помилкове значення негаритності", com.CalculateCons(oversize).ErrorMessage);
+            ConsCom purpose = ComCons(200006, 60f);
+            purpose.Wagons[0].PurposeWagonUsing = 0;
+            Assert.Contains("PurposeWagonUsing містить неприпустимі флаги", com.CalculateCons(purpose).ErrorMessage);
+        }
+
+        [Fact]
+        public void ClonedDispatchTypeKeepsItsOwnParameters()
+        {
+            DispatchLight prototype = DispatchLight._DispatchTypes[0];
+            DispatchLight clone = prototype.Clone();
+            clone.DispatchParameters.IsConsignorsRoute = !prototype.DispatchParameters.IsConsignorsRoute;
+            Assert.NotEqual(clone.DispatchParameters.IsConsignorsRoute, prototype.DispatchParameters.IsConsignorsRoute);
         }
 
         [Fact]
@@ -131,6 +154,12 @@ namespace RailwayTariff.Tests
             string log = builder.BuildLog(com);
             Assert.Contains("Загальна відстань: 500км", log);
             Assert.Contains("Base rate per km", log);
+
+            // a unit with no children of some kind, and a country with no units
+            Assert.Empty(new LogUnitChildsCom().GetAllItems());
+            var noUnits = new CountryResultCom { CountryUnits = new CountryUnitCom[0] };
+            Assert.Equal(0, noUnits.GetTravelTime());
+            Assert.Equal(0, new CountryResultCom().GetRouteLength());
         }
 
         [Fact]

@@ -157,7 +157,7 @@ namespace FenviTo
 			{
 				clientTP = TariffProviderClientFactory(AppConfig.TmCalcServiceAdress);
 				Consignment serviceCons = TypesConverter.ConvertToTariffConsignment(cons);
-				ConsCalcResultExt consCalcRes = clientTP.CalculateCons(cons.ModelDate, serviceCons, null, _instInfo, "uk-UA");
+				ConsCalcResultExt consCalcRes = clientTP.CalculateCons(onDate, serviceCons, null, _instInfo, "uk-UA");
 				if (consCalcRes != null)
 				{
 					if (consCalcRes.IsResaltOk)

@@ -320,6 +320,10 @@ namespace FenviTo
                         }
                     }
                 }
+                else
+                {
+                    _errorSb.AppendLine("PurposeWagonUsing містить неприпустимі флаги для данної перевезення.");
+                }
             }
             else
             {
@@ -368,7 +372,7 @@ namespace FenviTo
                 res = false;
             }
             else
-            if (oversize.Extra < _extraOversizeLimits.Item1 && oversize.Extra > _extraOversizeLimits.Item2)
+            if (oversize.Extra < _extraOversizeLimits.Item1 || oversize.Extra > _extraOversizeLimits.Item2)
             {
                 res = false;
             }

@@ -5,6 +5,7 @@ namespace FenviTo
     [DataContract]
     public class ConsLocomotiveSharp
     {
+        [DataMember]
         public DispatchLocomotiveEnum DeclaredType
         {
             get

@@ -50,14 +50,14 @@ namespace FenviTo
 
         private int GetTravelTime(ReasonCalculationEnum reasonCalculation)
         {
-            return CountryUnits.
+            return (CountryUnits ?? new CountryUnitCom[0]).
                 Where(p => reasonCalculation.HasFlag((ReasonCalculationEnum)p.ReasonCalculation)).
-                Max(p => p.TravelTime);
+                Select(p => p.TravelTime).DefaultIfEmpty().Max();
         }
 
         private int GetRouteLength(ReasonCalculationEnum reasonCalculation)
         {
-            return CountryUnits.
+            return (CountryUnits ?? new CountryUnitCom[0]).
                 Where(p => reasonCalculation.HasFlag((ReasonCalculationEnum)p.ReasonCalculation)).
                 Sum(p => p.RouteLength);
         }

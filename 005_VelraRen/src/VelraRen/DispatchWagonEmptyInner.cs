@@ -211,6 +211,7 @@ namespace FenviTo
             {
                 if (wagon.PurposeWagonUsing.Value == 0)
                 {
+                    _errorSb.AppendLine("PurposeWagonUsing містить неприпустимі флаги для данної перевезення.");
                     return _ok;
                 }
                 else
@@ -275,7 +276,7 @@ namespace FenviTo
             {
                 _ok = false;
             }
-            else if (oversize.Extra < _extraOversizeLimits.Item1 && oversize.Extra > _extraOversizeLimits.Item2)
+            else if (oversize.Extra < _extraOversizeLimits.Item1 || oversize.Extra > _extraOversizeLimits.Item2)
             {
                 _ok = false;
             }

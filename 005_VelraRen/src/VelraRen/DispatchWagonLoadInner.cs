@@ -270,7 +270,10 @@ namespace FenviTo
                     }
                 }
                 else
+                {
                     res = false;
+                    _errorSb.AppendLine("PurposeWagonUsing містить неприпустимі флаги для данної перевезення.");
+                }
             }
             else
                 res = true;
@@ -306,7 +309,7 @@ namespace FenviTo
             {
                 res = false;
             }
-            else if (oversize.Extra < _extraOversizeLimits.Item1 && oversize.Extra > _extraOversizeLimits.Item2)
+            else if (oversize.Extra < _extraOversizeLimits.Item1 || oversize.Extra > _extraOversizeLimits.Item2)
             {
                 res = false;
             }

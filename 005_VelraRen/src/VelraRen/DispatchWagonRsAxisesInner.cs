@@ -229,7 +229,10 @@ namespace FenviTo
                     }
                 }
                 else
+                {
                     res = false;
+                    _errorSb.AppendLine("PurposeWagonUsing містить неприпустимі флаги для данної перевезення.");
+                }
             }
             else
                 res = true;
@@ -265,7 +268,7 @@ namespace FenviTo
             {
                 res = false;
             }
-            else if (oversize.Extra < _extraOversizeLimits.Item1 && oversize.Extra > _extraOversizeLimits.Item2)
+            else if (oversize.Extra < _extraOversizeLimits.Item1 || oversize.Extra > _extraOversizeLimits.Item2)
             {
                 res = false;
             }

@@ -27,7 +27,7 @@ namespace FenviTo
 
                 case ResultCalculationEnum.ErrorFault:
                     {
-                        res = $"{_FaultErrorMsg}: {ex}";
+                        res = ex != null ? $"{_FaultErrorMsg}: {ex.Message}" : _FaultErrorMsg;
                     }
                     break;
 

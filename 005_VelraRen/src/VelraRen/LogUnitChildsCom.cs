@@ -110,12 +110,12 @@ namespace FenviTo
         internal List<LogUnitResultCom> GetAllItems()
         {
             List<LogUnitResultCom> allItems = new List<LogUnitResultCom>();
-            allItems.AddRange(CountryChilds);           
-            allItems.AddRange(TariffResultChilds);
-            allItems.AddRange(TariffBasicChilds);
-            allItems.AddRange(TariffUnitChilds);
-            allItems.AddRange(CoeffValueUnitChilds);
-            allItems.AddRange(CoeffUnitChilds);
+            allItems.AddRange(CountryChilds ?? new CountryUnitCom[0]);           
+            allItems.AddRange(TariffResultChilds ?? new TariffResultCom[0]);
+            allItems.AddRange(TariffBasicChilds ?? new TariffUnitBasicCom[0]);
+            allItems.AddRange(TariffUnitChilds ?? new TariffUnitResultCom[0]);
+            allItems.AddRange(CoeffValueUnitChilds ?? new CoeffValueUnitCom[0]);
+            allItems.AddRange(CoeffUnitChilds ?? new CoeffUnitCom[0]);
 
             return allItems;
         }

@@ -127,6 +127,8 @@ namespace BribeRel
             try
             {
                 _lastErrorMessage = string.Empty;
+                if (_fs == null)
+                    _fs = new StreamWriter(new FileStream(_pathFileName, FileMode.Append, FileAccess.Write, FileShare.ReadWrite, 1024));
                 if (CreateBackupAsNeeded(_pathFileName, _fs))
                 {
                     CreateFile(_pathFileName);
@@ -141,6 +143,7 @@ namespace BribeRel
             {
                 _lastErrorMessage = ex.Message;
                 Dispose();
+                _fs = null;
             }
         }
 
@@ -203,7 +206,9 @@ namespace BribeRel
                     new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.WorldSid, null),
                     FileSystemRights.FullControl,
                     AccessControlType.Allow);
-                File.GetAccessControl(pathFileName).AddAccessRule(fullControlRcl);
+                FileSecurity fileSec = File.GetAccessControl(pathFileName);
+                fileSec.AddAccessRule(fullControlRcl);
+                File.SetAccessControl(pathFileName, fileSec);
             }
             }
             catch (PlatformNotSupportedException) { } // платформа без ACL

@@ -45,5 +45,10 @@ namespace FenviTo
             get { return _isContSetWagon; }
             set { _isContSetWagon = value; }
         }
+
+        public DispatchParametersLight Clone()
+        {
+            return (DispatchParametersLight)MemberwiseClone();
+        }
     }
 }

@@ -250,7 +250,7 @@ namespace FenviTo
                 }
                 else if (disp.DispatchBaseType == 2)  //  Container
                 {
-                    var condWagon = wagons.Where(q => q.WagonAdditional == false && q.Containers.Count > 1);
+                    var condWagon = wagons.Where(q => q.WagonAdditional == false && q.Containers.Count > 0);
                     foreach (var w in condWagon)
                     {
                         var cw = w.Containers.FirstOrDefault(p => p.Ownership.Value == 0);

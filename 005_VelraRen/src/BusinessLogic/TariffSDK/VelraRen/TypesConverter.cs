@@ -1316,7 +1316,7 @@ namespace FenviTo
 				CountryTarget = new KeyValuePair<string, int>("", header.CountryTargetCode),
 				StationFrom = ConvertToStationExtLight(header.StationFrom),
 				StationTo = ConvertToStationExtLight(header.StationTo),
-				StationToBack = header.StationToBack.ESR != 0?ConvertToStationExtLight(header.StationToBack):null,
+				StationToBack = header.StationToBack != null && header.StationToBack.ESR != 0?ConvertToStationExtLight(header.StationToBack):null,
 				TypeFormation = new KeyValuePair<string, int>("", header.TypeFormation),
 				ViaStations = header.StationsVia.Select(x => ConvertToStationExtLight(x)).ToList(),
 				SegmentsTariffLenght = ConvertToTariffSementsSettingsLight(header.TariffSegmentSettings)
@@ -1552,7 +1552,7 @@ namespace FenviTo
 				CountryTarget = new KeyValuePair<string, int>("", header.CountryTarget.Code),
 				StationFrom = ConvertToStationExtLight(header.StationFrom),
 				StationTo = ConvertToStationExtLight(header.StationTo),
-				StationToBack = header.StationToBack.ESR != 0 ? ConvertToStationExtLight(header.StationToBack) : null,
+				StationToBack = header.StationToBack != null && header.StationToBack.ESR != 0 ? ConvertToStationExtLight(header.StationToBack) : null,
 				TypeFormation = new KeyValuePair<string, int>("", (int)header.TypeFormation),
 				ViaStations = header.StationsVia.Select(x => ConvertToStationExtLight(x)).ToList(),
 				SegmentsTariffLenght = ConvertToTariffSementsSettingsLight(header.TariffSegmentSettings)

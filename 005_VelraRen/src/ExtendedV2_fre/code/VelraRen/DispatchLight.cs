@@ -17,7 +17,7 @@ namespace FenviTo
         internal readonly Tuple<int, int> _bottomOversizeLimits = new Tuple<int, int>(0, 6);
         internal readonly Tuple<int, int> _sizeOversizeLimits = new Tuple<int, int>(0, 6);
         internal readonly Tuple<int, int> _topOversizeLimits = new Tuple<int, int>(0, 3);
-        internal readonly Tuple<int, int> _extraOversizeLimits = new Tuple<int, int>(8, 6);
+        internal readonly Tuple<int, int> _extraOversizeLimits = new Tuple<int, int>(0, 8);
 
         private DispatchParametersLight _parameters = new DispatchParametersLight();
         private DispatchWagonUsingInner _wagonUsing = new DispatchWagonUsingInner();
@@ -58,6 +58,7 @@ namespace FenviTo
         {
             var p = (DispatchLight)this.MemberwiseClone();
             p.WagonUsing = WagonUsing.Clone();
+            p.DispatchParameters = DispatchParameters?.Clone();
             return p;
         }
 
@@ -359,6 +360,10 @@ namespace FenviTo
                     }
 
                 }
+                else
+                {
+                    _errorSb.AppendLine(@"PurposeWagonUsing містить неприпустимі флаги для данної перевезення.");
+                }
             }
             else
             {
@@ -390,13 +395,13 @@ namespace FenviTo
         private bool ValidateOversize(OversizeLight oversize, string addErrorMsg = "")
         {
             bool res = true;
-            if ((oversize.Bottom < _bottomOversizeLimits.Item1) && (oversize.Bottom > _bottomOversizeLimits.Item2))
+            if ((oversize.Bottom < _bottomOversizeLimits.Item1) || (oversize.Bottom > _bottomOversizeLimits.Item2))
                 res = false;
-            else if ((oversize.Bottom < _sizeOversizeLimits.Item1) && (oversize.Bottom > _sizeOversizeLimits.Item2))
+            else if ((oversize.Side < _sizeOversizeLimits.Item1) || (oversize.Side > _sizeOversizeLimits.Item2))
                 res = false;
-            else if ((oversize.Bottom < _topOversizeLimits.Item1) && (oversize.Bottom > _topOversizeLimits.Item2))
+            else if ((oversize.Top < _topOversizeLimits.Item1) || (oversize.Top > _topOversizeLimits.Item2))
                 res = false;
-            else if ((oversize.Bottom < _extraOversizeLimits.Item1) && (oversize.Bottom > _extraOversizeLimits.Item2))
+            else if ((oversize.Extra < _extraOversizeLimits.Item1) || (oversize.Extra > _extraOversizeLimits.Item2))
                 res = false;
             if (!res)
             {
@@ -691,6 +696,10 @@ namespace FenviTo
                     }
 
                 }
+                else
+                {
+                    _errorSb.AppendLine(@"PurposeWagonUsing містить неприпустимі флаги для данної перевезення.");
+                }
             }
             else
             {
@@ -722,13 +731,13 @@ namespace FenviTo
         private bool ValidateOversize(OversizeLight oversize, string addErrorMsg = "")
         {
             bool res = true;
-            if ((oversize.Bottom < _bottomOversizeLimits.Item1) && (oversize.Bottom > _bottomOversizeLimits.Item2))
+            if ((oversize.Bottom < _bottomOversizeLimits.Item1) || (oversize.Bottom > _bottomOversizeLimits.Item2))
                 res = false;
-            else if ((oversize.Bottom < _sizeOversizeLimits.Item1) && (oversize.Bottom > _sizeOversizeLimits.Item2))
+            else if ((oversize.Side < _sizeOversizeLimits.Item1) || (oversize.Side > _sizeOversizeLimits.Item2))
                 res = false;
-            else if ((oversize.Bottom < _topOversizeLimits.Item1) && (oversize.Bottom > _topOversizeLimits.Item2))
+            else if ((oversize.Top < _topOversizeLimits.Item1) || (oversize.Top > _topOversizeLimits.Item2))
                 res = false;
-            else if ((oversize.Bottom < _extraOversizeLimits.Item1) && (oversize.Bottom > _extraOversizeLimits.Item2))
+            else if ((oversize.Extra < _extraOversizeLimits.Item1) || (oversize.Extra > _extraOversizeLimits.Item2))
                 res = false;
             if (!res)
             {

@@ -108,7 +108,7 @@ namespace FenviTo
 
         public void SetOversize(int[] oversize)
         {
-            if (oversize.Length > 4 || oversize.Length == 0)
+            if (oversize.Length != 4)
             {
                 throw new ArgumentException("Invalid oversize array length!");
             }

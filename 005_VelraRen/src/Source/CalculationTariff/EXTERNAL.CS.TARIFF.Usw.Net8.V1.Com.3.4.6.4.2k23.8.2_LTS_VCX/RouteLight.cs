@@ -181,6 +181,7 @@ namespace FenviTo
                     {
                         routeLight.Header.CountryTarget = _routeBack.Header.CountryTarget;
                         routeLight.Header.StationTo = _routeBack.Header.StationTo;
+                        routeLight.Header.ViaStations.AddRange(_routeBack.Header.ViaStations);
                         RouteTraceLight.Combine(routeLight.RouteTrace, _routeBack.RouteTrace);
                     }
                     routeLight.RouteLength += _routeBack.RouteLength;
@@ -413,7 +414,7 @@ namespace FenviTo
         public override bool Equals(object obj)
         {
             var e2 = obj as RouteHeaderConsLight;
-            return e2 != null && this.GetHashCode() == e2.GetHashCode();
+            return e2 != null && GetStationList() == e2.GetStationList();
         }
     }
 

@@ -397,10 +397,10 @@ namespace FenviTo
 		[DispId(8)]
 		float CargoWeight { get; }
 
-		[DispId(9)]
+		[DispId(13)]
 		int CalcCount { get; }
 
-		[DispId(10)]
+		[DispId(14)]
 		int MaximumCalcCount { get; }
 
 		[DispId(9)]
