@@ -278,11 +278,6 @@ namespace TMCalcExtended
                     {
                         res.IsOk = true;
                         res.Result = ConsToString(calcResult, inputInfo);
-                        if (_lastError != string.Empty)
-                        {
-                            res.IsOk = false;
-                            res.Result = _lastError;
-                        }
                         _calcCount = calcResult.CalcCount;
                         _maxCalcCount = calcResult.MaximumCalcCount;
                     }
@@ -302,11 +297,6 @@ namespace TMCalcExtended
                         {
                             res.IsOk = true;
                             res.Result = ConsToString(calcResult, inputInfo);
-                            if (_lastError != string.Empty)
-                            {
-                                res.IsOk = false;
-                                res.Result = _lastError;
-                            }
                             _calcCount = calcResult.CalcCount;
                             _maxCalcCount = calcResult.MaximumCalcCount;
                         }
@@ -335,6 +325,12 @@ namespace TMCalcExtended
                 res.IsOk = false;
                 res.Result = "Input params error!";
                 _lastError = res.Result;
+            }
+
+            if (res.IsOk && _lastError != string.Empty)
+            {
+                res.IsOk = false;
+                res.Result = _lastError;
             }
 
             return res;
@@ -985,7 +981,6 @@ namespace TMCalcExtended
                     }
                     _sb.Append("\r\n");
                     _sb.AppendLine();
-                    _sb.AppendLine(route.RwAdminsSegments.Select(s => s.FirstStation.RwAdminId).Distinct().Count().ToString());
 
                     var distinctRws = new Dictionary<int, RouteSegmentLight>();
                     foreach (RouteSegmentLight routeSeg in route.RwAdminsSegments)
@@ -1000,6 +995,8 @@ namespace TMCalcExtended
                             distinctRws[routeSeg.FirstStation.RwAdminId] = routeSeg;
                         }
                     }
+
+                    _sb.AppendLine(distinctRws.Count.ToString());
 
                     //тупо повторение трассы, но для совместимости придется повторить функционал тм1 (а именно: в строках "mfrom-mto", где mfrom - код ст. начала дороги, mto - код ст. конца дороги)
                     foreach (var dRws in distinctRws)
