@@ -1,6 +1,6 @@
 namespace BribeRel
 {
-    public class EmptyLogger : IBribeRel
+    public class EmptyLogger : ILogger
     {
         public void Save(uint flag, string errMessage)
         {

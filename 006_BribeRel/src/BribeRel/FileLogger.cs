@@ -9,7 +9,7 @@ namespace BribeRel
     /// <summary>
     /// Класс с методами для логгирования данных
     /// </summary>
-    public class FileLogger : IBribeRel, IDisposable
+    public class FileLogger : ILogger, IDisposable
     {
         private long _maxLength;
         private uint _logFlags;

@@ -5,7 +5,7 @@ namespace BribeRel
     /// <summary>
     /// Логгер
     /// </summary>
-    public interface IBribeRel : IDisposable
+    public interface ILogger : IDisposable
     {
         /// <summary>
         /// Сохранить сообщение в лог с учетом категории (mask)
