@@ -657,8 +657,8 @@ namespace TMCalcExtended
 
                 if (dispatchProperties[2].Length == 2)
                 {
-                    dangerClass = dispatchProperties[2][0] - 48;
-                    dangerSubClass = dispatchProperties[2][1] - 48;
+                    dangerClass = dispatchProperties[2][0] - '0';
+                    dangerSubClass = dispatchProperties[2][1] - '0';
                     isConverted &= true;
                 }
                 else
@@ -669,14 +669,14 @@ namespace TMCalcExtended
                 
                 if (formationPlanEnum == FormationPlanEnum.Wagon)
                 {
-                    if (dispatchProperties[4][0] - 48 == 0)
+                    if (dispatchProperties[4][0] - '0' == 0)
                         isConverted &= true;
-                    else if (dispatchProperties[4][0] - 48 == 1)
+                    else if (dispatchProperties[4][0] - '0' == 1)
                     {
                         oversizeInfo = 8;
                         isConverted &= true;
                     }
-                    else if (dispatchProperties[4][0] - 48 == 2)
+                    else if (dispatchProperties[4][0] - '0' == 2)
                     {
                         oversizeInfo = 4;
                         isConverted &= true;
@@ -686,7 +686,7 @@ namespace TMCalcExtended
                 }
                 else
                 {
-                    if (dispatchProperties[4][0] - 48 != 0)
+                    if (dispatchProperties[4][0] - '0' != 0)
                         isConverted = false;
                 }
 
@@ -697,7 +697,7 @@ namespace TMCalcExtended
                     int j = 3;
                     for (int i = dispatchProperties[5].Length - 1; i >= 0; i--)
                     {
-                        intArray[j--] = dispatchProperties[5][i] - 48;
+                        intArray[j--] = dispatchProperties[5][i] - '0';
                     }
                     oversize.SetOversize(intArray);
                 }

@@ -23,8 +23,8 @@ namespace TMCalcExtended
 
         public static ServiceTariffProviderProxy.TMCalcServiceClient TariffProviderClientFactory(string tmCalcServiceUri)
         {
-            EndpointAddress selmenexEndPoint= new EndpointAddress(tmCalcServiceUri);
-            BasicHttpBinding _binding = new System.ServiceModel.BasicHttpBinding()
+            EndpointAddress endPoint = new EndpointAddress(tmCalcServiceUri);
+            BasicHttpBinding binding = new BasicHttpBinding()
             {
                 CloseTimeout = TimeSpan.FromSeconds(10),
                 OpenTimeout = TimeSpan.FromMinutes(10),
@@ -34,7 +34,7 @@ namespace TMCalcExtended
                 MaxReceivedMessageSize = 1000000,
             };
 
-            return new ServiceTariffProviderProxy.TMCalcServiceClient(_binding, selmenexEndPoint);
+            return new ServiceTariffProviderProxy.TMCalcServiceClient(binding, endPoint);
         }
 
 
@@ -47,9 +47,9 @@ namespace TMCalcExtended
             try
             {
                 trpService = TariffProviderClientFactory(AppConfig.TMCalcServiceAdress);
-                var vvr = TypesConverter.ConvertToTariffRouteHeader(routeLight);
-                vvr.TypeFormation = LordaLia.Tariff.TariffProviderContracts.FormationPlanEnum.Shortest;
-                var routeCalcRes= trpService.CalculateRoute(onDate, vvr , _instInfo, "uk-UA");
+                var routeHeader = TypesConverter.ConvertToTariffRouteHeader(routeLight);
+                routeHeader.TypeFormation = LordaLia.Tariff.TariffProviderContracts.FormationPlanEnum.Shortest;
+                var routeCalcRes= trpService.CalculateRoute(onDate, routeHeader, _instInfo, "uk-UA");
 
                 if(routeCalcRes.IsResaltOk)
                 {
@@ -111,8 +111,8 @@ namespace TMCalcExtended
             try
             {
                 trpService = TariffProviderClientFactory(AppConfig.TMCalcServiceAdress);
-                var vvr = TypesConverter.ConvertToTariffRouteHeader(routeConsLight);
-                var routeCalcRes = trpService.CalculateRouteCons(onDate, vvr, _instInfo, "uk-UA");
+                var routeHeader = TypesConverter.ConvertToTariffRouteHeader(routeConsLight);
+                var routeCalcRes = trpService.CalculateRouteCons(onDate, routeHeader, _instInfo, "uk-UA");
 
                 trpService?.Close();
 
@@ -174,13 +174,13 @@ namespace TMCalcExtended
             try
             {
                 trpService = TariffProviderClientFactory(AppConfig.TMCalcServiceAdress);
-                var vvr = TypesConverter.ConvertToTariffConsignment(cons);
-                var rt =trpService.CalculateCons(onDate, vvr, null, _instInfo, "uk-UA");
+                var consignment = TypesConverter.ConvertToTariffConsignment(cons);
+                var calcResult = trpService.CalculateCons(onDate, consignment, null, _instInfo, "uk-UA");
 
-                if(rt.IsResaltOk)
+                if(calcResult.IsResaltOk)
                 {
                     res = true;
-                    calculatedCons = TypesConverter.ConvertFromTariffConsCalcResultExt(rt);
+                    calculatedCons = TypesConverter.ConvertFromTariffConsCalcResultExt(calcResult);
                 }
                 else
                 {
@@ -235,9 +235,9 @@ namespace TMCalcExtended
             try
             {
                 trpService = TariffProviderClientFactory(AppConfig.TMCalcServiceAdress);
-                var vvr = TypesConverter.ConvertToTariffConsignment(cons);
+                var consignment = TypesConverter.ConvertToTariffConsignment(cons);
                 var routeCon = TypesConverter.ConvertToTariffRouteCons(rt);
-                var calcResult = trpService.CalculateConsWithRoute(onDate, vvr, routeCon, null, _instInfo, "uk-UA");
+                var calcResult = trpService.CalculateConsWithRoute(onDate, consignment, routeCon, null, _instInfo, "uk-UA");
 
                 if (calcResult.IsResaltOk)
                 {
@@ -299,12 +299,11 @@ namespace TMCalcExtended
             try
             {
                 trpService = TariffProviderClientFactory(AppConfig.TMCalcServiceAdress);
-                var cods= trpService.GetTariffCodes(_instInfo, "uk-UA");
+                codes = trpService.GetTariffCodes(_instInfo, "uk-UA");
 
-                if(cods!=null)
+                if(codes!=null)
                 {
                     res = true;
-                    codes = cods;
                 }
                 else
                 {
