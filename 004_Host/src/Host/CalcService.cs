@@ -13,9 +13,8 @@ namespace PrivaFen
 
         public static void Init()
         {
-            Action<string> actLog = Program.LogAction; 
             _manager = new TicketManager(Program.LogAction);           
-            _provider = new TariffProviderService(actLog, _manager.GetBehaviorData);
+            _provider = new TariffProviderService(Program.LogAction, _manager.GetBehaviorData);
         }
 
         public static void Close()
@@ -27,9 +26,7 @@ namespace PrivaFen
 
         public ProductManagerState GetProductManagerState(InstanceInfo instInfo)
         {
-            ProductManagerState state = _manager.IsReady(instInfo);
-
-            return state;
+            return _manager.IsReady(instInfo);
         }
 
         public ConsCalcResultExt CalculateCons(DateTime onDate, Consignment cons, CurrencyRate[] userRates, InstanceInfo instInfo, string cultureName)
@@ -42,8 +39,7 @@ namespace PrivaFen
             }
 
             ConsCalcResult res = _provider.CalcCons(onDate, cons, instInfo.ProductKey, cultureName);
-            ConsCalcResultExt resExt = new ConsCalcResultExt(res, ticketUpdate.MaximumCalcCount);
-            return resExt;
+            return new ConsCalcResultExt(res, ticketUpdate.MaximumCalcCount);
         }
 
         public ConsCalcResultExt CalculateConsWithRoute(DateTime onDate, Consignment cons, RouteCons route, CurrencyRate[] userRates, InstanceInfo instInfo, string cultureName)
@@ -56,8 +52,7 @@ namespace PrivaFen
             }
 
             ConsCalcResult res = _provider.CalcConsWithRoute(onDate, cons, route, instInfo.ProductKey, cultureName);
-            ConsCalcResultExt resExt = new ConsCalcResultExt(res, ticketUpdate.MaximumCalcCount);
-            return resExt;
+            return new ConsCalcResultExt(res, ticketUpdate.MaximumCalcCount);
         }
 
         public RouteCalcResult CalculateRoute(DateTime onDate, RouteHeader routeHeader, InstanceInfo instInfo, string cultureName)
@@ -69,8 +64,7 @@ namespace PrivaFen
                 throw new FaultException<string>(ticketUpdate.ErrorMessage, ticketUpdate.ErrorMessage, fc);
             }
 
-            RouteCalcResult res = _provider.CalcRoute(onDate, routeHeader, instInfo.ProductKey, cultureName);
-            return res;
+            return _provider.CalcRoute(onDate, routeHeader, instInfo.ProductKey, cultureName);
         }
 
         public RouteConsCalcResult CalculateRouteCons(DateTime onDate, RouteHeaderCons routeHeader, InstanceInfo instInfo, string cultureName)
@@ -82,8 +76,7 @@ namespace PrivaFen
                 throw new FaultException<string>(ticketUpdate.ErrorMessage, ticketUpdate.ErrorMessage, fc);
             }
 
-            RouteConsCalcResult res = _provider.CalcRouteCons(onDate, routeHeader, instInfo.ProductKey, cultureName);
-            return res;
+            return _provider.CalcRouteCons(onDate, routeHeader, instInfo.ProductKey, cultureName);
         }
 
         public CodeTariff[] GetTariffCodes(InstanceInfo instInfo, string cultureName)

@@ -29,9 +29,9 @@ namespace PrivaFen
         {
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
 
-            var assGuidAttr = (GuidAttribute)Attribute.GetCustomAttribute(System.Reflection.Assembly.GetEntryAssembly(), typeof(GuidAttribute));
+            var assGuidAttr = (GuidAttribute)Attribute.GetCustomAttribute(Assembly.GetEntryAssembly(), typeof(GuidAttribute));
             _srvManage = new ConsoleOutServiceManage(
-                new InstallerSettings(assGuidAttr == null ? string.Empty : assGuidAttr.Value.ToString(),
+                new InstallerSettings(assGuidAttr == null ? string.Empty : assGuidAttr.Value,
                     _srvName, _srvDisplayName, _srvDescription,
                     _srvEventLogName, _srvDependences, null, args),
                 MainImp, _srvStartStopTimeoutSeconds);
@@ -86,14 +86,12 @@ namespace PrivaFen
 
         private static System.ServiceModel.EndpointAddress GetEndpointAddress()
         {
-            var endpointAddress = new EndpointAddress("TariffProviderService");
-            return endpointAddress;
+            return new EndpointAddress("TariffProviderService");
         }
 
         private static Uri[] GetBaseAddresses()
         {
-            Uri[] baseAddress = { new Uri("http://0.0.0.0/TMCalcService") };
-            return baseAddress;
+            return new Uri[] { new Uri("http://0.0.0.0/TMCalcService") };
         }
 
         static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
