@@ -41,11 +41,11 @@ namespace FenviTo
 			{
                 LordaLia.Tariff.TariffProviderContracts.RouteHeader rt = TypesConverter.ConvertToTariffRouteHeader(routeLight);
                 clientTP = TariffProviderClientFactory(AppConfig.TmCalcServiceAdress);
-				RouteCalcResult roureCalcRes = clientTP.CalculateRoute(onDate, rt, _instInfo, "uk-UA");
-				if (roureCalcRes.IsResaltOk)
+				RouteCalcResult routeCalcRes = clientTP.CalculateRoute(onDate, rt, _instInfo, "uk-UA");
+				if (routeCalcRes.IsResaltOk)
 				{
 					result = true;
-					calculatedRoute = roureCalcRes.Route;
+					calculatedRoute = routeCalcRes.Route;
 				}
 				else
 				{
@@ -99,11 +99,11 @@ namespace FenviTo
 			{
 				clientTP = TariffProviderClientFactory(AppConfig.TmCalcServiceAdress);
 				RouteHeaderCons rt = TypesConverter.ConvertToTariffRouteHeader(routeConsLight);
-				RouteConsCalcResult roureRealCalcResExt = clientTP.CalculateRouteCons(onDate, rt, _instInfo, "uk-UA");
-				if (roureRealCalcResExt.IsResaltOk)
+				RouteConsCalcResult routeConsCalcRes = clientTP.CalculateRouteCons(onDate, rt, _instInfo, "uk-UA");
+				if (routeConsCalcRes.IsResaltOk)
 				{
 					result = true;
-					calculatedRouteCons = TypesConverter.ConvertFromTariffRoute(onDate, roureRealCalcResExt.Route);
+					calculatedRouteCons = TypesConverter.ConvertFromTariffRoute(onDate, routeConsCalcRes.Route);
 				}
 				else
 				{

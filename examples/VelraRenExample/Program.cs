@@ -1,4 +1,4 @@
-// Example: calls each VelraRen job through VelraRenCom and VelraRenSharp against the host at the address given
+// Example: calls each VelraRen operation through VelraRenCom and VelraRenSharp against the host at the address given
 // on the command line (host[:port], default localhost), as a COM or C# client of the library does.
 using System;
 using System.Collections.Generic;

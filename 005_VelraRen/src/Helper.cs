@@ -105,7 +105,7 @@ namespace FenviTo
                 int sig = 0;
                 for (int i = 0; i < 5; i++)
                 {
-                    sig = ecp5[i] - 0x30;
+                    sig = ecp5[i] - '0';
                     rez += sig*(i + 1);
                     rez2 += sig*(i + 3);
                 }

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Security.Principal;
 using LordaLia.Tariff.TariffProviderContracts;
-using _OldProxy = FenviTo.ServiceTariffProviderProxy;
+using ServiceProxy = FenviTo.ServiceTariffProviderProxy;
 
 namespace FenviTo {
   internal class VelraRenImpl  {
@@ -16,7 +16,7 @@ namespace FenviTo {
 
     public VelraRenImpl() {
 
-      var instanceInf = new _OldProxy.InstanceInfo();
+      var instanceInf = new ServiceProxy.InstanceInfo();
       instanceInf.InstanceVersion = Assembly.GetAssembly(typeof(VelraRenSharp)).GetName().Version;
       instanceInf.UserName = WindowsIdentity.GetCurrent().Name;
       instanceInf.ProductKey = "VELRAREN";
@@ -25,13 +25,13 @@ namespace FenviTo {
 
     }
 
-    public bool CalculateCons(ConsLight cons, out _OldProxy.ConsCalcResultExt consRes, out string errorMsg) {
+    public bool CalculateCons(ConsLight cons, out ServiceProxy.ConsCalcResultExt consRes, out string errorMsg) {
       bool res = false;
       ConsLightVerifier verifier = new ConsLightVerifier();
       errorMsg = "";
       consRes = null;
       if (cons != null) {
-        _OldProxy.ProductManagerState productManagerState = _tarifProvider.GetManagerState(out errorMsg);
+        ServiceProxy.ProductManagerState productManagerState = _tarifProvider.GetManagerState(out errorMsg);
         if (!verifier.ConsValidateAndFix(cons)) {
           res = false;
           errorMsg = verifier.ErrorMsg;
@@ -106,7 +106,7 @@ namespace FenviTo {
 
     #region Импл
 
-    private bool CalcConsByDispatchImpl(DateTime onDate, ConsLight lightCons, out _OldProxy.ConsCalcResultExt consRes, out string errorMsg) {
+    private bool CalcConsByDispatchImpl(DateTime onDate, ConsLight lightCons, out ServiceProxy.ConsCalcResultExt consRes, out string errorMsg) {
 
       RouteConsLight resRoute = null;
 

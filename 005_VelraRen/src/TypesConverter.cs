@@ -1296,7 +1296,7 @@ namespace FenviTo
 
 		private static DispatchLight GetDispatchByComType(int type)
 		{
-			DispatchLight proto = DispatchLight._DispatchTypes.FirstOrDefault(x => (int)(long)x.DispatchTypeId == type);
+			DispatchLight proto = DispatchLight._DispatchTypes.FirstOrDefault(x => (int)x.DispatchTypeId == type);
 			return proto == null ? null : (DispatchLight)Activator.CreateInstance(proto.GetType());
 		}
 
